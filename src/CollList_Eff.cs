@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class CollList_Eff
+{
+    public int id;
+    public string effectName;
+}

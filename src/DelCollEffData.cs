@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class DelCollEffData {
+
+    public string statusMsg;
+    public string statusCode;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class LikeOrCollData  {
+
+    public string statusMsg;
+    public string statusCode;
+}
