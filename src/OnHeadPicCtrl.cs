@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 
-public class OnHeadPicCtrl : MonoBehaviour
+public class OnHeadPicCtrl : MonoBehaviour, IPointerExitHandler
 {
     // Use this for initialization
     void Start()

@@ -28,6 +28,8 @@ namespace UnityEngine
         public static int Frame { get; private set; }
         public static string ActiveScene { get; private set; } = "";
 
+        /// <summary>Makes a new object a prefab of a bundle: out of every scene, never awake, only copied by Instantiate.</summary>
+        public static GameObject MakeAsset(GameObject g) { g.asset = true; roots.Remove(g); return g; }
         internal static void AddRoot(GameObject g) { if (!roots.Contains(g)) roots.Add(g); }
         internal static void RemoveRoot(GameObject g) => roots.Remove(g);
         public static IEnumerable<GameObject> Roots => roots.Where(g => !g.destroyed).ToList();

@@ -81,7 +81,7 @@ namespace UnityEngine
     public class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool keptOnLoad;
+        internal bool keptOnLoad, asset;
         bool active = true;
         public string tag = "Untagged";
         public int layer;
@@ -101,7 +101,7 @@ namespace UnityEngine
         public Transform transform => (Transform)components[0];
         public GameObject gameObject => this;
         public bool activeSelf => active;
-        public bool activeInHierarchy => active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        public bool activeInHierarchy => active && !destroyed && !asset && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         public bool isStatic;
 
         public void SetActive(bool value)
@@ -145,6 +145,8 @@ namespace UnityEngine
             Collect(transform, includeInactive, found);
             return found.ToArray();
         }
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) =>
+            GetComponentsInChildren<Component>(includeInactive).Where(type.IsInstanceOfType).ToArray();
         static void Collect<T>(Transform t, bool includeInactive, List<T> found)
         {
             if (!includeInactive && !t.gameObject.activeInHierarchy) return;
