@@ -62,9 +62,12 @@ namespace UnityEngine
             if (c.gameObject.activeInHierarchy) Wake(c);
         }
 
+        /// <summary>While a scene is built nothing wakes; then every active script wakes, as after Unity's scene load.</summary>
+        public static bool Building;
+
         static void Wake(Component c)
         {
-            if (c is not Behaviour b || c.destroyed) return;
+            if (c is not Behaviour b || c.destroyed || Building) return;
             if (!b.awoken) { b.awoken = true; Call(b, "Awake"); }
             if (b.enabled && !b.onEnableCalled && b.gameObject.activeInHierarchy && !b.destroyed) { b.onEnableCalled = true; Call(b, "OnEnable"); }
         }
@@ -339,7 +342,10 @@ namespace UnityEngine
             coroutines.RemoveAll(c => c.owner.destroyed);
             ActiveScene = name;
             Debug.Log($"[scene] {name}");
+            Building = true;
             SceneBuilder?.Invoke(name);
+            Building = false;
+            foreach (var b in behaviours.ToArray()) if (b.gameObject.activeInHierarchy) Wake(b);
             SceneManagement.SceneManager.RaiseLoaded(name);
         }
 

@@ -258,6 +258,7 @@ namespace UnityEngine
     {
         public AnimationClip[] clips = new AnimationClip[0];
         AnimationClip playing;
+        public AnimationClip clip => isPlaying ? playing : null;
         float start;
         public bool isPlaying => playing != null && (playing.isLooping || Time.time < start + playing.length);
         public bool IsPlaying(string name) => isPlaying && playing.name == name;
