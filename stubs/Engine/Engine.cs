@@ -404,6 +404,7 @@ namespace UnityEngine
             foreach (var g in roots.ToArray()) DestroyNow(g);
             roots.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); doomed.Clear();
             Time.time = 0; fixedTime = 0; Frame = 0; sceneToLoad = null; ActiveScene = "";
+            Input.Release(Vector2.zero); Input.EndFrame();
         }
     }
 
