@@ -1,11 +1,11 @@
-// The Main scene.
-using UnityEngine;
-using UnityEngine.UI;
-
+// The Main scene: the UI hub (MainHome.cs) first, then the parts that hang on it.
 public static partial class Scenes
 {
     static void MainScene()
     {
-        Canvas();
+        MainHome();
+        MainAR();
+        MainRedPack();
+        MainPhoto();
     }
 }
