@@ -27,8 +27,8 @@ public static class Player
 
     public static string Exec(string line)
     {
-        var parts = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
-        if (parts.Length == 0 || parts[0].StartsWith("#")) return "";
+        var parts = line.TrimStart().TrimEnd('\r', '\n').Split(' ', 3);
+        if (parts[0].Length == 0 || parts[0].StartsWith("#")) return "";
         string arg = parts.Length > 1 ? parts[1] : null, rest = parts.Length > 2 ? parts[2] : null;
         try
         {
