@@ -13,7 +13,7 @@ public class ButtonScrollList : MonoBehaviour,IBeginDragHandler, IDragHandler, I
 
 	private static ButtonScrollList Instance;
 	private ScrollRect scrollRect;
-	private float targetVerticalPosition;
+	private float targetVerticalPosition = 1;
 	private bool isDraging;
 	private bool isUpDateCom;
 
@@ -53,9 +53,7 @@ public class ButtonScrollList : MonoBehaviour,IBeginDragHandler, IDragHandler, I
 		}
 	}
 	void Update(){
-		// The easing runs only while dragging, so after release the list is not moved to the
-		// snapped page.
-		if (isDraging) {
+		if (!isDraging) {
 
 			scrollRect.verticalNormalizedPosition =Mathf.Lerp(scrollRect.verticalNormalizedPosition, targetVerticalPosition, Time.deltaTime * smoothSpeed);
 

@@ -14,7 +14,7 @@ public class ButtonScrollListTX : MonoBehaviour,IBeginDragHandler, IDragHandler,
 
 	private static ButtonScrollListTX Instance;
 	private ScrollRect scrollRect;
-	private float targetVerticalPosition;
+	private float targetVerticalPosition = 1;
 	private bool isDraging;
 	private bool isUpDateCom;
 
@@ -57,7 +57,7 @@ public class ButtonScrollListTX : MonoBehaviour,IBeginDragHandler, IDragHandler,
 		}
 	}
 	void Update(){
-		if (isDraging) {
+		if (!isDraging) {
 
 			scrollRect.verticalNormalizedPosition =Mathf.Lerp(scrollRect.verticalNormalizedPosition, targetVerticalPosition, Time.deltaTime * smoothSpeed);
 

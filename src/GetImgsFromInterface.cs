@@ -145,6 +145,9 @@ public class GetImgsFromInterface: MonoBehaviour
         spriteList_EffName.Clear();
         spriteList_EffCount.Clear();
         spriteList_EffNmUrl.Clear();
+        foreach (GameObject b in EffectBtn_hp) Destroy(b);
+        foreach (GameObject b in EffectBtn_mu) Destroy(b);
+        foreach (GameObject b in EffectBtn_sc) Destroy(b);
         //解析特效并加载图片
         StartCoroutine(LoadJsonStringEff((Root_Eff v) =>
         {

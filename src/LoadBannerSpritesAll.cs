@@ -118,8 +118,8 @@ public class LoadBannerSpritesAll : MonoBehaviour
 
         List<ListItem> imgsInfo = root.list;
 
-        GetImgsFromInterface.GetInstance.RoastImgs = new GameObject[imgsInfo.Count];
-        GetImgsFromInterface.GetInstance.PageImgs = new GameObject[imgsInfo.Count];
+        RoastImgs = GetImgsFromInterface.GetInstance.RoastImgs = new GameObject[imgsInfo.Count];
+        PageImgs = GetImgsFromInterface.GetInstance.PageImgs = new GameObject[imgsInfo.Count];
 
         for (int i = 0; i < imgsInfo.Count; i++)
         {
@@ -158,6 +158,7 @@ public class LoadBannerSpritesAll : MonoBehaviour
     public void LoadBannerSprite(int i)
     {
         RoastImgs[i] = Instantiate(OriginRoastImgObject, ParentTransform);
+        RoastImgs[i].GetComponent<Image>().sprite = spriteList[i];
         if (i == 0)
         {
             PageImgs[i] = Instantiate(OriginPageObjectDf, ParentTransformPageNums);

@@ -2,9 +2,9 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Turns the home page's banner pages in turn: every interval the next page marker is switched on,
-/// and its toggle moves the pager. Starts disabled; GetImgsFromInterface enables it once every
-/// banner is in.
+/// Turns the home page's banner pages in turn: every interval the next page marker is switched on
+/// and the pager on this object (ButtonScrollListHorizontal) moves to that page. Starts disabled;
+/// GetImgsFromInterface enables it once every banner is in.
 /// </summary>
 public class Slideshow : MonoBehaviour
 {
@@ -29,6 +29,7 @@ public class Slideshow : MonoBehaviour
         if (pages[page] != null)
         {
             pages[page].GetComponent<Toggle>().isOn = true;
+            SendMessage("MoveToPage" + (page + 1), true);
         }
     }
 }

@@ -625,8 +625,8 @@ public class UIManager : MonoBehaviour
 		yield return null;
 		if (StatusNumber == "00")
 		{
-			dianzanNumber.text = mColCount + "";
-			shoucangNumber.text = mfabCount + "";
+			dianzanNumber.text = mfabCount + "";
+			shoucangNumber.text = mColCount + "";
 
 			if (isDianZan == true)
 			{
