@@ -1,5 +1,5 @@
 // The player's commands (README): wait, click, type, tap, drag, press, release, key, send, found, lost,
-// show, quit. PATH is a path from a root object, inactive objects included.
+// gui, show, quit. PATH is a path from a root object, inactive objects included.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -20,8 +20,19 @@ public static class Player
         Engine.Start("Login");
     }
 
-    public static GameObject Find(string path) =>
-        Engine.Find(path, true) ?? throw new ArgumentException("no object at " + path);
+    /// <summary>The object at PATH; NAME#N in a path is the N-th (from 1) of the children so named.</summary>
+    public static GameObject Find(string path)
+    {
+        var parts = path.Split('/');
+        var found = Engine.Roots.Where(r => r.name == parts[0]).Select(r => r.transform);
+        for (int i = 1; i < parts.Length && found.Any(); i++)
+        {
+            var name = parts[i].Split('#');
+            found = found.SelectMany(t => t.Cast<Transform>().Where(c => c.name == name[0]))
+                .Skip(name.Length > 1 ? int.Parse(name[1]) - 1 : 0).Take(name.Length > 1 ? 1 : int.MaxValue).ToList();
+        }
+        return found.FirstOrDefault()?.gameObject ?? throw new ArgumentException("no object at " + path);
+    }
 
     static float Num(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
@@ -56,6 +67,7 @@ public static class Player
                     Find(arg).SendMessage(m[0], m.Length > 1 ? m[1] : null, SendMessageOptions.DontRequireReceiver);
                     Engine.RunFrame();
                     break;
+                case "gui": GUI.Press((arg + " " + rest).Trim()); Engine.RunFrame(); break;
                 case "found": EasyAR.ImageTargetBaseBehaviour.Simulate(arg, true); Engine.RunFrame(); break;
                 case "lost": EasyAR.ImageTargetBaseBehaviour.Simulate(arg, false); Engine.RunFrame(); break;
                 case "show": return Show(arg);

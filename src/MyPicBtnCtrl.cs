@@ -67,6 +67,8 @@ public class MyPicBtnCtrl : MonoBehaviour
 
                 picBtns.Add(Instantiate(BtnPrefabs));
                 picBtns[j].transform.SetParent(PicEditGridConnent.transform, false);
+                string address = gameObject.transform.GetComponent<GameCon>().picAddreess[j];
+                picBtns[j].GetComponent<Button>().onClick.AddListener(() => ClickPicBtn(address));
 
             }
             StartCoroutine(DelayShowPhoto());
@@ -161,7 +163,7 @@ public class MyPicBtnCtrl : MonoBehaviour
     public void ClickFullScreen()
     {
         isShowShare = !isShowShare;
-        if (isShowShare)
+        if (!isShowShare)
         {
             StartCoroutine(RemindTxtPDelay());
         }

@@ -1,6 +1,7 @@
 // Engine stand-in: the runtime that really runs the scripts. The frame loop (Awake, OnEnable, Start,
-// FixedUpdate every 0.02 s, Update each 1/60 s of game time, coroutines, Invoke, LateUpdate, OnGUI,
-// end of frame), Destroy and Instantiate, Find, messages by name, scene loading. Written for this project.
+// FixedUpdate every 0.02 s, Update each 1/60 s of game time, coroutines, Invoke, LateUpdate, OnPreCull
+// to the cameras' scripts, OnGUI, end of frame), Destroy and Instantiate, Find, messages by name, scene loading.
+// Written for this project.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -382,6 +383,7 @@ namespace UnityEngine
             foreach (var c in coroutines.ToArray())
                 if (!c.done && !c.atEndOfFrame && c.startedFrame != Frame | c.waitingOn is not null && Ready(c)) Step(c);
             foreach (var b in behaviours.ToArray()) if (b.isActiveAndEnabled && b.started) Call(b, "LateUpdate");
+            foreach (var b in behaviours.ToArray()) if (b is Camera && b.isActiveAndEnabled) Send(b.gameObject, "OnPreCull", null, true);
             foreach (var b in behaviours.ToArray()) if (b.isActiveAndEnabled && b.started) Call(b, "OnGUI");
             foreach (var c in coroutines.ToArray()) if (c.atEndOfFrame) Step(c);
             EndOfFrame?.Invoke();

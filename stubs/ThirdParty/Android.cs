@@ -57,7 +57,11 @@ namespace UnityEngine
                     chooser.Extras["android.intent.extra.INTENT"] = args[0];
                     chooser.Extras["android.intent.extra.TITLE"] = args[1];
                     return chooser;
-                case "startActivity": Started.Add((AndroidJavaObject)args[0]); return null;
+                case "startActivity": // the app loses the focus to the activity and gets it back when the user returns
+                    Started.Add((AndroidJavaObject)args[0]);
+                    Engine.Broadcast("OnApplicationFocus", false);
+                    Engine.Broadcast("OnApplicationFocus", true);
+                    return null;
                 case "scanMedia":
                     string path = (string)args[0];
                     if (File.Exists(path) && !Scanned.Contains(path)) Scanned.Add(path);
