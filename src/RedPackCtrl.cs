@@ -50,8 +50,8 @@ public class RedPackCtrl : MonoBehaviour {
     //单击红包初始化金币
     public void InitCoin()
     {
-        GameObject.Find("Go").transform.GetComponent<CoinMannger>().InitCoin();
-		Destroy (transform.gameObject);
+        GameObject.Find("GoManager").transform.GetComponent<CoinMannger>().InitCoin();
+		transform.gameObject.SetActive(false);
     }
 
 

@@ -1,8 +1,9 @@
 // Stand-in for the EasyAR SDK (the AR camera), which can't be had here, written from the scripts' calls:
 // the camera device (capturing or not), the AR camera (RenderReality), the engine's pause and resume,
 // the image tracker and image targets with their four events. Nothing is seen: the player reports what the
-// camera sees with ImageTargetBaseBehaviour.Simulate(name, found), which raises TargetFound or TargetLost
-// on the image targets of that name, while a camera device captures and the engine runs.
+// camera sees with ImageTargetBaseBehaviour.Simulate(name, found), which shows or hides the image targets of
+// that name (hidden once loaded, as the SDK does) and raises TargetFound or TargetLost on them, while a camera
+// device captures and the engine runs.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -66,6 +67,7 @@ namespace EasyAR
             Target = new ImageTarget { Name = Name };
             tracker = FindObjectOfType<ImageTrackerBaseBehaviour>();
             TargetLoad?.Invoke(this, tracker, tracker != null);
+            gameObject.SetActive(false); // as the SDK's GameObjectActiveControl: a target shows only while seen
         }
 
         void OnDestroy()
@@ -77,8 +79,8 @@ namespace EasyAR
         public static void Simulate(string name, bool found)
         {
             if (Engine.Paused || !ARBuilder.Instance.CameraDeviceBehaviours.Any(c => c.Capturing)) return;
-            foreach (var t in FindObjectsOfType<ImageTargetBaseBehaviour>())
-                if (t.Target?.Name == name) t.Raise(found);
+            foreach (var t in UnityEngine.Engine.AllObjects().SelectMany(g => g.GetComponents<ImageTargetBaseBehaviour>()).ToArray())
+                if (t.Target?.Name == name) { t.gameObject.SetActive(found); t.Raise(found); }
         }
     }
 
