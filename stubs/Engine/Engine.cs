@@ -359,6 +359,9 @@ namespace UnityEngine
             Frame++;
             Time.deltaTime = FrameTime;
             Time.time += FrameTime;
+            // As in Unity, scripts added in the last frame start before the physics step can call them.
+            foreach (var b in behaviours.ToArray())
+                if (!b.started && b.isActiveAndEnabled && b.awoken) { b.started = true; Call(b, "Start"); }
             while (fixedTime + Time.fixedDeltaTime <= Time.time + 1e-5f)
             {
                 fixedTime += Time.fixedDeltaTime;
@@ -368,8 +371,6 @@ namespace UnityEngine
                 foreach (var c in coroutines.ToArray()) if (c.waitingOn is WaitForFixedUpdate) Step(c);
                 Time.time = t; Time.deltaTime = FrameTime;
             }
-            foreach (var b in behaviours.ToArray())
-                if (!b.started && b.isActiveAndEnabled && b.awoken) { b.started = true; Call(b, "Start"); }
             BeforeUpdate?.Invoke();
             foreach (var b in behaviours.ToArray()) if (b.isActiveAndEnabled && b.started) Call(b, "Update");
             foreach (var inv in invokes.ToArray())

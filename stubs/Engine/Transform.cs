@@ -86,7 +86,13 @@ namespace UnityEngine
         public Quaternion rotation
         {
             get => parentField == null ? localRotation : parentField.rotation * localRotation;
-            set => localRotation = parentField == null ? value : Quaternion.Inverse(parentField.rotation) * value;
+            set => localRotation = parentField == null ? Unit(value) : Quaternion.Inverse(parentField.rotation) * Unit(value);
+        }
+        // As in Unity, a rotation given is normalized (MainScreen passes quaternions such as (0, 180, 0, 0)).
+        static Quaternion Unit(Quaternion q)
+        {
+            float m = (float)System.Math.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
+            return new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m);
         }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
