@@ -16,7 +16,7 @@ namespace UnityEngine
         static readonly List<GameObject> roots = new List<GameObject>();
         static readonly List<Behaviour> behaviours = new List<Behaviour>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        static readonly List<(MonoBehaviour owner, string method, float at, float repeat)> invokes = new List<(MonoBehaviour, string, float, float)>();
+        static readonly List<(MonoBehaviour owner, string method, float at)> invokes = new List<(MonoBehaviour, string, float)>();
         static readonly List<(Object obj, float at)> doomed = new List<(Object, float)>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static float fixedTime;
@@ -123,7 +123,7 @@ namespace UnityEngine
                 if (b.onEnableCalled) { b.onEnableCalled = false; Call(b, "OnDisable"); }
                 if (b.awoken) Call(b, "OnDestroy");
                 behaviours.Remove(b);
-                if (b is MonoBehaviour m) { StopAllCoroutines(m); CancelInvoke(m, null); }
+                if (b is MonoBehaviour m) { StopAllCoroutines(m); invokes.RemoveAll(i => ReferenceEquals(i.owner, m)); }
             }
             c.destroyed = true;
         }
@@ -222,24 +222,12 @@ namespace UnityEngine
             }
         }
 
-        internal static void StopCoroutine(MonoBehaviour owner, Coroutine c) { if (c != null) Finish(c); }
-        internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (var c in coroutines.Where(c => c.owner == owner && c.stack.Contains(routine)).ToArray()) Finish(c);
-        }
-        internal static void StopCoroutine(MonoBehaviour owner, string method)
-        {
-            foreach (var c in coroutines.Where(c => c.owner == owner && c.stack.Last().GetType().Name.Contains("<" + method + ">")).ToArray()) Finish(c);
-        }
         internal static void StopAllCoroutines(MonoBehaviour owner)
         {
             foreach (var c in coroutines.Where(c => ReferenceEquals(c.owner, owner)).ToArray()) Finish(c);
         }
 
-        internal static void Invoke(MonoBehaviour owner, string method, float time, float repeat) => invokes.Add((owner, method, Time.time + time, repeat));
-        internal static void CancelInvoke(MonoBehaviour owner, string method) =>
-            invokes.RemoveAll(i => ReferenceEquals(i.owner, owner) && (method == null || i.method == method));
-        internal static bool IsInvoking(MonoBehaviour owner, string method) => invokes.Any(i => ReferenceEquals(i.owner, owner) && i.method == method);
+        internal static void Invoke(MonoBehaviour owner, string method, float time) => invokes.Add((owner, method, Time.time + time));
 
         // ---- Instantiate ----
         internal static Object Clone(Object original, Transform parent)
@@ -266,7 +254,7 @@ namespace UnityEngine
             {
                 var dst = new GameObject(src.name + (p == null || src == original ? "(Clone)" : ""), src.transform is RectTransform ? new[] { typeof(RectTransform) } : new Type[0]);
                 if (src != original) dst.name = src.name;
-                dst.tag = src.tag; dst.layer = src.layer;
+                dst.tag = src.tag;
                 map[src] = dst;
                 if (!src.activeSelf) dst.SetActive(false);
                 if (p != null) dst.transform.SetParent(p, false);
@@ -347,7 +335,6 @@ namespace UnityEngine
             SceneBuilder?.Invoke(name);
             Building = false;
             foreach (var b in behaviours.ToArray()) if (b.gameObject.activeInHierarchy) Wake(b);
-            SceneManagement.SceneManager.RaiseLoaded(name);
         }
 
         /// <summary>Loads the first scene at once (the player's start).</summary>
@@ -368,7 +355,6 @@ namespace UnityEngine
                 float t = Time.time; Time.time = fixedTime; Time.deltaTime = Time.fixedDeltaTime;
                 foreach (var b in behaviours.ToArray()) if (b.isActiveAndEnabled && b.started) Call(b, "FixedUpdate");
                 FixedStep?.Invoke();
-                foreach (var c in coroutines.ToArray()) if (c.waitingOn is WaitForFixedUpdate) Step(c);
                 Time.time = t; Time.deltaTime = FrameTime;
             }
             BeforeUpdate?.Invoke();
@@ -377,9 +363,7 @@ namespace UnityEngine
             {
                 if (Time.time < inv.at - 1e-5f || !invokes.Contains(inv)) continue;
                 invokes.Remove(inv);
-                if (inv.owner.destroyed) continue;
-                if (inv.repeat >= 0) invokes.Add((inv.owner, inv.method, inv.at + Math.Max(inv.repeat, FrameTime), inv.repeat));
-                if (inv.owner.isActiveAndEnabled || inv.repeat < 0) Call(inv.owner, inv.method);
+                if (!inv.owner.destroyed) Call(inv.owner, inv.method);
             }
             foreach (var c in coroutines.ToArray())
                 if (!c.done && !c.atEndOfFrame && c.startedFrame != Frame | c.waitingOn is not null && Ready(c)) Step(c);
@@ -419,23 +403,14 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; } = Engine.FrameTime;
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float timeScale { get; set; } = 1;
-        public static float unscaledDeltaTime => Engine.FrameTime;
-        public static float realtimeSinceStartup => time;
-        public static float timeSinceLevelLoad => time;
-        public static int frameCount => Engine.Frame;
     }
 
     public static class Debug
     {
         public static Action<string> Output = s => Console.WriteLine(s);
         public static void Log(object message) => Output(message?.ToString() ?? "Null");
-        public static void Log(object message, Object context) => Log(message);
         public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
-        public static void LogWarning(object message) => Log("Warning: " + message);
         public static void LogError(object message) => Log("Error: " + message);
         public static void LogException(Exception e) => Log("Exception: " + e);
-        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-        public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
     }
 }

@@ -7,9 +7,8 @@ namespace UnityEngine
     public struct Touch
     {
         public int fingerId;
-        public Vector2 position, deltaPosition;
+        public Vector2 position;
         public TouchPhase phase;
-        public int tapCount;
     }
 
     public static class Input
@@ -20,21 +19,15 @@ namespace UnityEngine
         static readonly List<Touch> touchList = new List<Touch>();
 
         public static Vector3 mousePosition { get; set; }
-        public static bool multiTouchEnabled { get; set; } = true;
-        public static int touchCount => touchList.Count;
-        public static Touch[] touches => touchList.ToArray();
         public static Touch GetTouch(int i) => touchList[i];
         public static bool GetMouseButtonDown(int b) => b == 0 && mouseDown;
         public static bool GetMouseButton(int b) => b == 0 && mouseHeld;
-        public static bool GetMouseButtonUp(int b) => b == 0 && mouseUp;
         public static bool GetKey(KeyCode k) => held.Contains(k.ToString());
         public static bool GetKey(string k) => held.Contains(k);
         public static bool GetKeyDown(KeyCode k) => downNow.Contains(k.ToString());
         public static bool GetKeyDown(string k) => downNow.Contains(k);
         public static bool GetButtonDown(string b) => downNow.Contains(b);
-        public static bool GetButton(string b) => held.Contains(b);
         public static float GetAxis(string a) => axes.TryGetValue(a, out var v) ? v : 0;
-        public static float GetAxisRaw(string a) => GetAxis(a);
 
         // ---- the player's side ----
         /// <summary>Touch 0 and the left button go down at a screen point for this frame.</summary>
@@ -42,13 +35,13 @@ namespace UnityEngine
         {
             mousePosition = p; mouseHeld = true; mouseDown = true;
             touchList.Clear();
-            touchList.Add(new Touch { position = p, phase = TouchPhase.Began, tapCount = 1 });
+            touchList.Add(new Touch { position = p, phase = TouchPhase.Began });
         }
         public static void Release(Vector2 p)
         {
             mousePosition = p; mouseHeld = false; mouseUp = true;
             touchList.Clear();
-            touchList.Add(new Touch { position = p, phase = TouchPhase.Ended, tapCount = 1 });
+            touchList.Add(new Touch { position = p, phase = TouchPhase.Ended });
         }
         /// <summary>Holds a key, button or axis (axes take a value) until Lift.</summary>
         public static void Hold(string name, float axis = 1)

@@ -65,15 +65,8 @@ namespace UnityEngine
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public class RequireComponent : Attribute { public RequireComponent(Type t) { } public RequireComponent(Type a, Type b) { } }
+    public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float a, float b) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
-    [AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu(string m) { } }
-    [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field)] public class SerializeReference : Attribute { }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
     public enum Space { World, Self }
@@ -84,7 +77,6 @@ namespace UnityEngine
         internal bool keptOnLoad, asset;
         bool active = true;
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] types)
@@ -102,7 +94,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public bool activeSelf => active;
         public bool activeInHierarchy => active && !destroyed && !asset && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        public bool isStatic;
 
         public void SetActive(bool value)
         {
@@ -129,7 +120,6 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(type);
             c.gameObject = this;
             components.Add(c);
-            foreach (RequireComponent _ in type.GetCustomAttributes(typeof(RequireComponent), true)) { }
             Engine.Added(c);
             return c;
         }
@@ -153,15 +143,6 @@ namespace UnityEngine
             found.AddRange(t.gameObject.GetComponents<T>());
             foreach (var child in t.children.ToArray()) Collect(child, includeInactive, found);
         }
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                var c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default;
-        }
 
         public void SendMessage(string method) => SendMessage(method, null, SendMessageOptions.RequireReceiver);
         public void SendMessage(string method, object value) => SendMessage(method, value, SendMessageOptions.RequireReceiver);
@@ -170,10 +151,6 @@ namespace UnityEngine
         {
             if (!Engine.Send(this, method, value, false) && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError($"SendMessage {method} has no receiver on {name}");
-        }
-        public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (var t in GetComponentsInChildren<Transform>()) Engine.Send(t.gameObject, method, value, false);
         }
 
         public static GameObject Find(string name) => Engine.Find(name);
@@ -197,13 +174,10 @@ namespace UnityEngine
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
         public void SendMessage(string method) => gameObject.SendMessage(method);
         public void SendMessage(string method, object value) => gameObject.SendMessage(method, value);
         public void SendMessage(string method, object value, SendMessageOptions o) => gameObject.SendMessage(method, value, o);
         public void SendMessage(string method, SendMessageOptions o) => gameObject.SendMessage(method, o);
-        public void BroadcastMessage(string method, object value = null, SendMessageOptions o = SendMessageOptions.RequireReceiver) =>
-            gameObject.BroadcastMessage(method, value, o);
     }
 
     public class Behaviour : Component
@@ -233,21 +207,12 @@ namespace UnityEngine
             var m = Engine.FindMethod(GetType(), method);
             return StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }));
         }
-        public void StopCoroutine(Coroutine c) => Engine.StopCoroutine(this, c);
-        public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutine(this, routine);
-        public void StopCoroutine(string method) => Engine.StopCoroutine(this, method);
         public void StopAllCoroutines() => Engine.StopAllCoroutines(this);
-        public void Invoke(string method, float time) => Engine.Invoke(this, method, time, -1);
-        public void InvokeRepeating(string method, float time, float repeatRate) => Engine.Invoke(this, method, time, repeatRate);
-        public void CancelInvoke() => Engine.CancelInvoke(this, null);
-        public void CancelInvoke(string method) => Engine.CancelInvoke(this, method);
-        public bool IsInvoking(string method) => Engine.IsInvoking(this, method);
-        public bool useGUILayout = true;
+        public void Invoke(string method, float time) => Engine.Invoke(this, method, time);
     }
 
     public class YieldInstruction { }
     public class WaitForSeconds : YieldInstruction { public readonly float seconds; public WaitForSeconds(float s) { seconds = s; } }
-    public class WaitForFixedUpdate : YieldInstruction { }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -262,17 +227,9 @@ namespace UnityEngine
         public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
         public override bool keepWaiting => !predicate();
     }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => predicate();
-    }
     public class AsyncOperation : YieldInstruction
     {
         public virtual bool isDone { get; internal set; }
-        public virtual float progress => isDone ? 1 : 0;
-        public bool allowSceneActivation = true;
     }
     public sealed class Coroutine : YieldInstruction
     {
