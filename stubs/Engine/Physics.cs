@@ -172,7 +172,7 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public float drag;
-        public bool useGravity = true, isKinematic;
+        public bool useGravity = true;
         Vector3 change;
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) =>
@@ -183,11 +183,8 @@ namespace UnityEngine
         internal void Step()
         {
             float dt = Time.fixedDeltaTime;
-            if (!isKinematic)
-            {
-                velocity = (velocity + change + (useGravity ? Physics.gravity * dt : Vector3.zero)) * Mathf.Clamp01(1 - drag * dt);
-                transform.position += velocity * dt;
-            }
+            velocity = (velocity + change + (useGravity ? Physics.gravity * dt : Vector3.zero)) * Mathf.Clamp01(1 - drag * dt);
+            transform.position += velocity * dt;
             change = Vector3.zero;
         }
     }

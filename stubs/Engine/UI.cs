@@ -20,7 +20,6 @@ namespace UnityEngine.Events
         /// <summary>A call set in the inspector: a method of a component, or of a GameObject (SetActive);
         /// without a fixed argument it gets the event's own.</summary>
         public void AddPersistentListener(Object target, string method, object argument = null) => persistent.Add((target, method, argument));
-        public void RemoveAllListeners() => calls.Clear();
 
         protected void InvokePersistent(object value)
         {
@@ -44,7 +43,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction a) => calls.Add(a);
-        public void RemoveListener(UnityAction a) => calls.Remove(a);
         public void Invoke()
         {
             InvokePersistent(null);
@@ -55,7 +53,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> a) => calls.Add(a);
-        public void RemoveListener(UnityAction<T0> a) => calls.Remove(a);
         public void Invoke(T0 value)
         {
             InvokePersistent(value);
