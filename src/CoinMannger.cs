@@ -158,6 +158,10 @@ public class CoinMannger : MonoBehaviour {
     IEnumerator DelayHidden()
     {
         PromptTxt.SetActive(true);
+        foreach (Graphic item in PromptTxt.GetComponentsInChildren<Graphic>())
+        {
+            item.CrossFadeAlpha(1, 0, true);
+        }
         yield return new WaitForSeconds(3.5f);
         
         mAudioSource.clip = bgClip;

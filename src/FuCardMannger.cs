@@ -75,6 +75,10 @@ public class FuCardMannger : MonoBehaviour {
     IEnumerator DelayHidden()
     {
         PromptTxt.SetActive(true);
+        foreach (Graphic item in PromptTxt.GetComponentsInChildren<Graphic>())
+        {
+            item.CrossFadeAlpha(1f, 0f, true);
+        }
         yield return new WaitForSeconds(2.8f);
         PlayBgAudio();
         Component[] comps = PromptTxt.GetComponentsInChildren<Component>();

@@ -181,12 +181,14 @@ public class LoginCtrl_Wallet : MonoBehaviour
 	{
 		RegProImg.SetActive (true);
 		RegProImg.transform.GetChild (0).GetComponent<Text> ().text = promptTxt;
+		foreach (Graphic item in RegProImg.GetComponentsInChildren<Graphic> ()) {
+			item.CrossFadeAlpha (1, 0, true);
+		}
 		yield return new WaitForSeconds (1.5f);
 		Component[] comps = RegProImg.GetComponentsInChildren<Component> ();
 		foreach (Component comp in comps) 
 		{
-			// CrossFadeAlpha changes only the rendered alpha, so the popup stays faded when reused
-			// unless it is faded back in.
+			// CrossFadeAlpha changes only the rendered alpha; the start of DelayHidden fades it back in.
 			if(comp is Graphic) {
 				(comp as Graphic).CrossFadeAlpha(0, 2f, true);
 			}
@@ -272,7 +274,6 @@ public class LoginCtrl_Wallet : MonoBehaviour
 	{
 		WWW www = new WWW (url);
 		yield return www;
-		// On failure the popup is shown and left visible; it is not hidden by DelayHidden here.
 		if (www.isDone && string.IsNullOrEmpty (www.error)) {
 			Debug.Log(www.text);
 			if (callback != null) {
@@ -283,8 +284,8 @@ public class LoginCtrl_Wallet : MonoBehaviour
 			}
 		} else {
 			Debug.Log ("网络错误" + www.error);
-			RegProImg.SetActive (true);
-			RegProImg.transform.GetChild (0).GetComponent<Text> ().text = "网络错误,请重新登录";
+			promptTxt = "网络错误,请重新登录";
+			StartCoroutine (DelayHidden ());
 		}
 	}
 }

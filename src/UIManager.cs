@@ -198,6 +198,10 @@ public class UIManager : MonoBehaviour
 						{
 							gameObject.transform.GetComponent<MainScreen>().clickScreenImg.transform.GetChild(0).GetComponent<Text>().text = "点击屏幕生成特效！";
 							gameObject.transform.GetComponent<MainScreen>().clickScreenImg.SetActive(true);
+							foreach (Graphic item in gameObject.transform.GetComponent<MainScreen>().clickScreenImg.GetComponentsInChildren<Graphic>())
+							{
+								item.CrossFadeAlpha(1, 0, true);
+							}
                         }
                         if (i != 4)
 						{

@@ -60,6 +60,10 @@ public class ARTests : ARTest
         Run(Back + "\nwait 0.1");
         Assert.Empty(Placed("fire"));
         Assert.True(!Capturing && EasyAR.Engine.Paused);
+        Pick(2);
+        Run("tap 540 960");
+        Assert.Equal("正在实例化......100%", TextOf(Overlay));
+        Assert.Equal(1, Obj(Overlay).GetComponent<UnityEngine.UI.Text>().alpha);
     }
 
     [Fact]

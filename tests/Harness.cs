@@ -31,6 +31,7 @@ public abstract class PlayerTest : IDisposable
 
     protected static GameObject Obj(string path) => Player.Find(path);
     protected static string TextOf(string path) => Obj(path).GetComponent<Text>().text;
+    protected static float Alpha(string path) => Obj(path).GetComponent<Graphic>().alpha;
 
     /// <summary>A phone number that the server has not seen.</summary>
     protected static string NewPhone() => "138" + (++phones).ToString("00000000");

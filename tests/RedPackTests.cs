@@ -57,6 +57,9 @@ public class RedPackTests : PlayerTest
         Assert.True(Obj(Hunt + "ScanFrame").activeSelf);
         Run("wait 3");
         Assert.Equal(0, Coins());
+        Run("found hunt2\nwait 1");
+        Assert.Equal("哈哈，这都被你找到了···", TextOf(Hunt + "PromptTxt"));
+        Assert.Equal(1, Alpha(Hunt + "PromptTxt"));
     }
 
     [Fact]
@@ -67,6 +70,7 @@ public class RedPackTests : PlayerTest
         for (int i = 1; i <= 5; i++) FindAndOpen(i);
         Run("found hunt6\nwait 1");
         Assert.Equal("恭喜您已经抢到所有红包了!", TextOf(Hunt + "PromptTxt"));
+        Assert.Equal(1, Alpha(Hunt + "PromptTxt"));
         Assert.False(Obj(Hunt + "RedPack").activeSelf);
         Assert.False(Obj("Canvas/MainUI/ScanPage/GoManager/HuntTargets").activeSelf);
 
@@ -83,8 +87,9 @@ public class RedPackTests : PlayerTest
         FindAndOpen(1);
         NewSession();
         Assert.Equal("来，来，来，你还有4次寻宝机会哦·", TextOf(Hunt + "PromptTxt"));
-        Run("found hunt1\nwait 1");
+        Run("wait 6\nfound hunt1\nwait 1");
         Assert.Equal("这里已经没有5G币了···", TextOf(Hunt + "PromptTxt"));
+        Assert.Equal(1, Alpha(Hunt + "PromptTxt"));
         Assert.False(Obj(Hunt + "RedPack").activeSelf);
         Assert.Equal("noCoinClip", Obj("Canvas/MainUI/ScanPage/GoManager").GetComponent<AudioSource>().clip.name);
     }
@@ -137,6 +142,9 @@ public class RedPackTests : PlayerTest
         Run($"click {Card}Img_Bounced\nwait 1.1");
         Assert.False(Obj(Card + "Img_Bounced").activeSelf);
         Assert.True(Obj(Card + "ScanFrame").activeSelf);
+        Run("wait 2\nlost fucard\nfound fucard\nwait 0.1");
+        Assert.True(Obj(Card + "PromptTxt").activeSelf);
+        Assert.Equal(1, Alpha(Card + "PromptTxt"));
         Run("click Canvas/MainUI/ScanPage/Btn_Return\nwait 0.1");
         Assert.Equal(Vector3.zero, Obj("EasyAR_Startup/CameraPose/ARCamera").transform.localPosition);
         Assert.Equal(new Vector3(0, 20, 0), Obj("EasyAR_Startup/CameraPose").transform.localPosition);

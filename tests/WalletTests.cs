@@ -31,12 +31,23 @@ public class WalletTests : PlayerTest
     }
 
     [Fact]
-    public void ResendChecksPhoneAndCountsDown()
+    public void ResendChecksPhoneCountsDownAndANetworkErrorHides()
     {
         OpenWallet();
         Run("type Canvas/WalletPage/InputFieldMobile 123\nclick Canvas/WalletPage/Btn_Reset");
         Assert.Equal("输入的手机格式不对,请重新输入", TextOf(Prompt));
-        Run($"type Canvas/WalletPage/InputFieldMobile {NewPhone()}\nclick Canvas/WalletPage/Btn_Reset\nwait 1");
+        string server = System.Environment.GetEnvironmentVariable("AR_SERVER");
+        System.Environment.SetEnvironmentVariable("AR_SERVER", "http://127.0.0.1:9");
+        try
+        {
+            Run($"wait 3.5\ntype Canvas/WalletPage/InputFieldMobile {NewPhone()}\nclick Canvas/WalletPage/Btn_Reset\nwait 1");
+        }
+        finally
+        {
+            System.Environment.SetEnvironmentVariable("AR_SERVER", server);
+        }
+        Assert.Equal("网络错误,请重新登录", TextOf(Prompt));
+        Assert.Equal(1, Alpha(Prompt));
         Assert.StartsWith("(59s)", TextOf("Canvas/WalletPage/Btn_Reset/Text"));
         Assert.False(Obj("Canvas/WalletPage/Btn_Reset").GetComponent<Button>().interactable);
         Run("wait 3.5");
@@ -44,15 +55,21 @@ public class WalletTests : PlayerTest
     }
 
     [Fact]
-    public void LogInChecksBeforeSending()
+    public void LogInChecksBeforeSendingEachPromptSeenThenHidden()
     {
         OpenWallet();
         Run("type Canvas/WalletPage/InputFieldMobile 123\ntype Canvas/WalletPage/InputFieldVerificationCode 1234\nclick Canvas/WalletPage/Btn_Login");
         Assert.Equal("输入的手机格式不对,请重新输入", TextOf(Prompt));
         Assert.Equal("", Field("InputFieldMobile"));
         Assert.Equal("", Field("InputFieldVerificationCode"));
-        Run($"type Canvas/WalletPage/InputFieldMobile {NewPhone()}\ntype Canvas/WalletPage/InputFieldVerificationCode 12\nclick Canvas/WalletPage/Btn_Login");
-        Assert.Equal("验证码是4位数,请重新输入", TextOf(Prompt));
+        foreach (string code in new[] { "12", "12345" })
+        {
+            Run($"wait 3.5\ntype Canvas/WalletPage/InputFieldMobile {NewPhone()}\ntype Canvas/WalletPage/InputFieldVerificationCode {code}\nclick Canvas/WalletPage/Btn_Login");
+            Assert.Equal("验证码是4位数,请重新输入", TextOf(Prompt));
+            Assert.Equal(1, Alpha(Prompt));
+        }
+        Run("wait 3.5");
+        Assert.False(Obj("Canvas/RegProImg").activeSelf);
     }
 
     [Theory]
