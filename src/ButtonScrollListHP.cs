@@ -42,9 +42,7 @@ public class ButtonScrollListHP : MonoBehaviour,IBeginDragHandler, IDragHandler,
 	{
 		Debug.Log ("二维坐标：：；" + vector2.x+"----------------"+vector2.y);
 		Debug.Log ("IsTime"+isTime);
-		// Unlike the effects list this check ignores isTime, so any overscroll at the top triggers
-		// a reload.
-		if (vector2.y > 1f) {
+		if (vector2.y > 1f && isTime) {
 			Debug.Log ("IsTime"+isTime);
 			this.transform.GetChild (0).gameObject.SetActive (true);
 			isUpDateCom = true;

@@ -87,10 +87,10 @@ public class GameCon : MonoBehaviour {
 
         AndroidJavaClass ajc = new AndroidJavaClass("com.ryanwebb.androidscreenshot.MainActivity");
 
+        photoSaved = false;
         while (!photoSaved) {
             photoSaved = ajc.CallStatic<bool>("scanMedia", androidPath);
             yield return new WaitForSeconds(0.1f);
-            photoSaved = !photoSaved;
         }
 
 

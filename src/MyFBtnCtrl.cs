@@ -95,6 +95,7 @@ public class MyFBtnCtrl : MonoBehaviour
                     Debug.Log("重复的名字：：：：" + go.transform.parent.name);
                     isTick = true;
                     transform.GetComponent<UIManager>().isShowMyF_DelPanel = true;
+                    break;
                 }
                 else
                 {

@@ -59,6 +59,7 @@ public class MyPicBtnCtrl : MonoBehaviour
 
         if (isPhotoOrReturn)
         {
+            foreach (GameObject b in picBtns) Destroy(b);
             picBtns.Clear();
             MeCenter.SetActive(false);
             MyPhotoes.SetActive(true);

@@ -239,6 +239,7 @@ public class UIManager : MonoBehaviour
 		}
 		if (btnName == "fh")
 		{
+			btnParams = "fh";
 			for (int i = 0; i < UIGoes.Length; i++)
 			{
 				if (i == 0)
@@ -272,6 +273,7 @@ public class UIManager : MonoBehaviour
 		}
 		else if (btnName == "tx")
 		{
+			btnParams = "tx";
 			for (int i = 0; i < UIGoes.Length; i++)
 			{
 				if (i == 1)

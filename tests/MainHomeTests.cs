@@ -77,9 +77,21 @@ public class MainHomeTests : PlayerTest
         Assert.True(Obj(Eff + "EffTypes/TypeContent/EffBtn_Type(Clone)").GetComponent<Button>().interactable);
 
         var go = Obj("GO");
-        Run($"drag {Home}HomeList 1.2");
-        Assert.True(Obj(Home + "HomeList/Loading").activeSelf);
-        Run("wait 2.5");
+        var log = new System.Collections.Generic.List<string>();
+        var output = Debug.Output;
+        Debug.Output = log.Add;
+        try
+        {
+            // Armed once by the loaded list: the ease back from above the top and a second pull start nothing more.
+            Run($"drag {Home}HomeList 1.2");
+            Assert.True(Obj(Home + "HomeList/Loading").activeSelf);
+            Run($"wait 0.5\ndrag {Home}HomeList 1.2\nwait 2");
+        }
+        finally
+        {
+            Debug.Output = output;
+        }
+        Assert.Single(log, l => l.StartsWith("执行加载的方法"));
         Assert.True(go == null);
         Assert.Equal("Main", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
     }

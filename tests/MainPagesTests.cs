@@ -54,28 +54,33 @@ public class MainPagesTests : PlayerTest
     }
 
     [Fact]
-    public void MyCollectionEditsSelectsDeletesAndEmpties()
+    public void MyCollectionEditsSelectsUnticksAndDeletes()
     {
         Run($"click {UI}Bottom_Title/Btn_Me\nclick {UI}MePage/MeCenter/Btn_MyCollect\nwait 0.2");
         Assert.True(On(Fav + "MyF_NotCollect"));
         Assert.False(Obj(Fav + "Btn_Edit").GetComponent<Button>().interactable);
-        Run($"click {Fav}Btn_Return\nclick {UI}Bottom_Title/Btn_Home\nclick {Effect}\nwait 0.2\nclick {Dt}Btn_ShouCang\nwait 0.2");
-        Run($"click {Dt}Btn_Return\nclick {UI}HomePage/Btn_MyCollect\nwait 0.2");
-        Assert.Equal(new[] { "三味真火" }, Obj(Fav + "WhiteBg/CollList/Content").transform.Cast<Transform>()
-            .Where(t => t.gameObject.activeSelf).Select(t => t.Find("Text").GetComponent<Text>().text));
-        Run($"click {Fav}Btn_Edit\nclick {Item}/Btn_Edit");
-        Assert.Equal(("删除", "tick"), (TextOf(Fav + "Btn_Edit/Text"), Sprite(Item + "/Btn_Edit")));
+        Run($"click {Fav}Btn_Return\nclick {UI}Bottom_Title/Btn_Home");
+        for (int i = 2; i <= 4; i++) Run($"click {Effect}#{i}\nwait 0.2\nclick {Dt}Btn_ShouCang\nwait 0.2\nclick {Dt}Btn_Return");
+        Run($"click {UI}HomePage/Btn_MyCollect\nwait 0.2");
+        string[] Items() => Obj(Fav + "WhiteBg/CollList/Content").transform.Cast<Transform>()
+            .Where(t => t.gameObject.activeSelf).Select(t => t.Find("Text").GetComponent<Text>().text).ToArray();
+        Assert.Equal(3, Items().Length);
+        string first = TextOf(Item + "#2/Text");
+        Run($"click {Fav}Btn_Edit\nclick {Item}#2/Btn_Edit");
+        Assert.Equal(("删除", "tick"), (TextOf(Fav + "Btn_Edit/Text"), Sprite(Item + "#2/Btn_Edit")));
         Run($"click {UI}Bottom_Title/Btn_Home");
         Assert.True(On(Fav + "MyF_DelPanel"));
         Run($"click {Fav}MyF_DelPanel/Btn_No");
-        Assert.Equal(("编辑", "circle", false), (TextOf(Fav + "Btn_Edit/Text"), Sprite(Item + "/Btn_Edit"), On(Item + "/Btn_Edit")));
-        Run($"click {Fav}Btn_Edit\nclick {Item}/Btn_Edit\nclick {Fav}Btn_Edit");
-        Assert.Equal("确定要删除1条收藏？", TextOf(Fav + "MyF_DelPanel/Text"));
+        Assert.Equal(("编辑", "circle", false), (TextOf(Fav + "Btn_Edit/Text"), Sprite(Item + "#2/Btn_Edit"), On(Item + "#2/Btn_Edit")));
+        // Three ticked, the first ticked again is unticked: two to delete.
+        Run($"click {Fav}Btn_Edit\nclick {Item}#2/Btn_Edit\nclick {Item}#3/Btn_Edit\nclick {Item}#4/Btn_Edit\nclick {Item}#2/Btn_Edit");
+        Assert.Equal("circle", Sprite(Item + "#2/Btn_Edit"));
+        Run($"click {Fav}Btn_Edit");
+        Assert.Equal("确定要删除2条收藏？", TextOf(Fav + "MyF_DelPanel/Text"));
         Run($"click {Fav}MyF_DelPanel/Btn_Yes\nwait 0.2");
-        Assert.False(On(Item));
-        Assert.True(On(Fav + "MyF_NotCollect"));
+        Assert.Equal(new[] { first }, Items());
         Run($"click {Fav}Btn_Return\nclick {UI}HomePage/Btn_MyCollect\nwait 0.2");
-        Assert.True(On(Fav + "MyF_NotCollect"));
+        Assert.Equal(new[] { first }, Items());
     }
 
     [Fact]
@@ -100,6 +105,9 @@ public class MainPagesTests : PlayerTest
         Run($"click {Dt}Btn_Return");
         Assert.Equal(new[] { "HomePage", "Bottom_Title" }, Shown());
         Assert.Equal("1386", TextOf(Effect + "/KanTxt"));
+        // A detail's return goes back to the list the last return showed.
+        Run($"click {UI}Bottom_Title/Btn_AR\nclick {UI}ARPage/Btn_More\nclick {UI}Effectpage/Img_BG/EffList/Eft_List/ScrollPanel/Content/EffBtn_dt(Clone)\nwait 0.2\nclick {Dt}Btn_Return");
+        Assert.Equal(new[] { "Effectpage", "Bottom_Title" }, Shown());
 
         Run($"click {UI}Bottom_Title/Btn_AR\nclick {UI}ARPage/Btn_Scan");
         Assert.Equal(new[] { "ScanPage" }, Shown());
@@ -107,6 +115,8 @@ public class MainPagesTests : PlayerTest
         Run($"click {UI}ScanPage/Btn_Return");
         Assert.Equal(new[] { "HomePage", "Bottom_Title" }, Shown());
         Assert.False(go.GetComponent<AudioSource>().isPlaying || Camera());
+        Run($"click {Effect}\nwait 0.2\nclick {Dt}Btn_Return");
+        Assert.Equal(new[] { "HomePage", "Bottom_Title" }, Shown());
 
         Run($"click {UI}HomePage/Btn_MyCollect\nwait 0.2");
         Assert.Equal(new[] { "MePage", "Bottom_Title" }, Shown());

@@ -28,20 +28,25 @@ wait 0.5");
     }
 
     [Fact]
-    public void ShutterSavesAScreenSizedJpgInTheDataFolderAndTheAlbum()
+    public void ShutterSavesAScreenSizedJpgInTheDataFolderAndTheAlbumEachOnce()
     {
         OnArPage();
-        Run($"click {AR}CameraBtn\nwait 0.2");
-        string pic = Assert.Single(Con.picAddreess);
+        static int Scans() => AndroidJavaObject.Calls.Count(c => c.Contains(".scanMedia("));
+        int scans = Scans();
+        Run($"click {AR}CameraBtn\nclick {AR}CameraBtn\nclick {AR}CameraBtn\nwait 0.2");
+        var audio = Obj("GO").GetComponent<AudioSource>();
+        Assert.True(audio.isPlaying && audio.clip.name == "Camera_Clip");
+        Run("wait 1");
+        Assert.Equal(3, Con.picAddreess.Distinct().Count());
+        Assert.All(Con.picAddreess, p => Assert.Contains(p, AndroidJavaObject.Scanned));
+        Assert.Equal(scans + 3, Scans());
+        string pic = Con.picAddreess[0];
         Assert.Equal(Application.persistentDataPath, Path.GetDirectoryName(pic));
         byte[] jpg = File.ReadAllBytes(pic);
         Assert.Equal(new byte[] { 0xFF, 0xD8 }, jpg.Take(2));
         var t = new Texture2D(0, 0);
         t.LoadImage(jpg);
         Assert.Equal((Screen.width, Screen.height), (t.width, t.height));
-        Assert.Contains(pic, AndroidJavaObject.Scanned);
-        var audio = Obj("GO").GetComponent<AudioSource>();
-        Assert.True(audio.isPlaying && audio.clip.name == "Camera_Clip");
     }
 
     [Fact]
@@ -86,6 +91,7 @@ wait 0.5");
     public void MyPhotosShowEachPhotoFullScreenAndShareIt()
     {
         MyPhotos(2);
+        Run($"click {Me}MyPhotoes/Btn_Return\nclick {Me}MeCenter/Btn_MyPhotoes\nwait 0.5");
         var grid = Obj(Me + "MyPhotoes/PicEditGridConnent").transform;
         Assert.Equal(2, grid.childCount);
         Assert.All(grid.Cast<Transform>(), b => Assert.Equal(Screen.width, b.GetComponent<Image>().sprite.texture.width));
