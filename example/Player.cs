@@ -58,9 +58,9 @@ public static class Player
                 case "release": EventSystem.PointerUp(Find(arg)); EventSystem.PointerExit(Find(arg)); Engine.RunFrame(); break;
                 case "key":
                     var k = rest.Split(' ');
-                    Input.Hold(arg, k.Length > 1 ? Num(k[1]) : 1);
+                    foreach (var n in arg.Split('+')) Input.Hold(n, k.Length > 1 ? Num(k[1]) : 1);
                     Engine.Run(Num(k[0]));
-                    Input.Lift(arg);
+                    foreach (var n in arg.Split('+')) Input.Lift(n);
                     break;
                 case "send":
                     var m = rest.Split(' ', 2);

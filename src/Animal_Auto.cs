@@ -25,8 +25,11 @@ public class Animal_Auto : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        RotateTo();
-        MoveTo();
+        if (Move_Bl)
+        {
+            RotateTo();
+            MoveTo();
+        }
     }
 
 

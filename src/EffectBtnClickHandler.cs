@@ -17,6 +17,7 @@ public class EffectBtnClickHandler : MonoBehaviour {
     private void OnClick() {
         MainScreen.GetInstance.url = eff.effectUrl; //当前《---》》特效URL
         UIManager.GetInstance.clickGoName = eff.effectName; //点击名称
+        MainScreen.GetInstance.GetEffName();
         Debug.Log("面板的特效名称；；；；；；；；；；" + eff.effectName);
         UIManager.GetInstance.imgId = eff.id; //点击Id
         UIManager.GetInstance.ClickEffBtn();

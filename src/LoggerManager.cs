@@ -11,6 +11,7 @@ public class LoggerManager : MonoBehaviour {
 
     private void Start()
     {
+        TowerController.isDamage = false;
         startTime = timeGo;
         isFoundEnemy = false;
         OnTrackingFound();

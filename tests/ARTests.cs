@@ -64,6 +64,11 @@ public class ARTests : ARTest
         Run("tap 540 960");
         Assert.Equal("正在实例化......100%", TextOf(Overlay));
         Assert.Equal(1, Obj(Overlay).GetComponent<UnityEngine.UI.Text>().alpha);
+        // The AR tab after a detail page: the effect viewed is fetched once and placed.
+        Run($"{Back}\nclick Canvas/MainUI/EffDetailPage/Btn_Return\nclick Canvas/MainUI/HomePage/HomeList/Content/EffBtn_hp(Clone)#4\nwait 0.2");
+        Run("click Canvas/MainUI/EffDetailPage/Btn_Return\nclick Canvas/MainUI/Bottom_Title/Btn_AR\ntap 540 960\nwait 0.1\ntap 540 960");
+        Assert.Equal(new[] { "红砖" }, MainScreen.GetInstance.AllEffGoesName);
+        Assert.Equal(192, Placed("brick").Length);
     }
 
     [Fact]

@@ -20,9 +20,14 @@ public class EffectTests : ARTest
         Assert.Equal("P_02", din.m_currentNode.name);
         Run("wait 3");
         Assert.Equal("Barking", din.V_Ani.state);
-        var at = din.transform.position;
+        // The dog stops while it barks, until it moves again.
+        var dog = Go("Dog").transform;
+        Run("send dinosaur(Clone)/Dog isBarking");
+        var (at, dogAt) = (din.transform.position, dog.position);
         Run("wait 0.3");
-        Assert.Equal(at, din.transform.position);
+        Assert.Equal((at, dogAt), (din.transform.position, dog.position));
+        Run("send dinosaur(Clone)/Dog isMoving");
+        Assert.NotEqual(dogAt, dog.position);
         foreach (var (t, gone) in new[] { (3f, "Gallimimus"), (1.5f, "Din"), (5, "Elephant"), (3, "Butterfly"), (5, "Allosaurus"), (9, "Dog") })
         {
             Assert.NotNull(Go(gone));
@@ -92,6 +97,10 @@ public class EffectTests : ARTest
         Near(from, raptor.position);
         Assert.Equal(330, raptor.eulerAngles.y, 0);
         Assert.Equal("Bark", raptor.GetComponent<Animator>().state);
+        Run("key C+Fire1 0.5");
+        Assert.Equal("Eat", raptor.GetComponent<Animator>().state);
+        Run("key X+Jump 0.5");
+        Assert.Equal("Smell", raptor.GetComponent<Animator>().state);
     }
 
     [Fact]
@@ -200,9 +209,8 @@ public class EffectTests : ARTest
     }
 
     [Fact]
-    public void TowerDefenceSpawnsFightsAndEndsWithTheTowersFall()
+    public void TowerDefenceSpawnsFightsEndsWithTheTowersFallAndStartsAgain()
     {
-        TowerController.isDamage = false;
         Make(20);
         Run("tap 540 960\nwait 1");
         var enemy = Part<EnemyController>("enemy(Clone)");
@@ -223,7 +231,10 @@ public class EffectTests : ARTest
         Run("wait 5");
         Assert.Equal(count, Object.FindObjectsOfType<EnemyController>().Length);
         Assert.All(Object.FindObjectsOfType<Animator>(), e => Assert.Equal("Idle", e.state));
-        TowerController.isDamage = false;
+        Next(20);
+        Run("wait 4");
+        Assert.Equal(2, Object.FindObjectsOfType<EnemyController>().Length);
+        Assert.Equal("Attack", Part<EnemyController>("enemy(Clone)").GetComponent<Animator>().state);
     }
 
     [Fact]
