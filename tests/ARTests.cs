@@ -53,7 +53,7 @@ public class ARTests : ARTest
         Assert.Equal("实例化完成，点击屏幕加入特效！", TextOf(Overlay));
         Run("wait 3");
         Assert.False(Obj(Overlay).activeInHierarchy);
-        Assert.Equal(0, Obj(Overlay).GetComponent<UnityEngine.UI.Text>().alpha);
+        Assert.Equal(0, Alpha(Overlay));
         Run("tap 540 1200");
         // 10 nearer than GO (the origin, 40 below the camera) on the tap's ray
         Assert.Equal(Camera.main.ScreenToWorldPoint(new Vector3(540, 1200, 30)), Assert.Single(Placed("fire")).transform.position);
@@ -63,7 +63,7 @@ public class ARTests : ARTest
         Pick(2);
         Run("tap 540 960");
         Assert.Equal("正在实例化......100%", TextOf(Overlay));
-        Assert.Equal(1, Obj(Overlay).GetComponent<UnityEngine.UI.Text>().alpha);
+        Assert.Equal(1, Alpha(Overlay));
         // The AR tab after a detail page: the effect viewed is fetched once and placed.
         Run($"{Back}\nclick Canvas/MainUI/EffDetailPage/Btn_Return\nclick Canvas/MainUI/HomePage/HomeList/Content/EffBtn_hp(Clone)#4\nwait 0.2");
         Run("click Canvas/MainUI/EffDetailPage/Btn_Return\nclick Canvas/MainUI/Bottom_Title/Btn_AR\ntap 540 960\nwait 0.1\ntap 540 960");
