@@ -20,6 +20,7 @@ public abstract class PlayerTest : IDisposable
     {
         Environment.SetEnvironmentVariable("AR_DATA", Directory.CreateTempSubdirectory("ar-test").FullName);
         Engine.Reset();
+        UnityEngine.Random.InitState(1); // the same Random state whatever test ran before
         Player.Start();
     }
 
