@@ -49,9 +49,10 @@ public static class Player
                 case "click": EventSystem.Click(Find(arg)); Engine.RunFrame(); break;
                 case "type": EventSystem.SetText(Find(arg), rest ?? ""); break;
                 case "tap":
+                case "mouse":
                     var p = new Vector2(Num(arg), Num(rest));
-                    Input.Press(p); Engine.RunFrame();
-                    Input.Release(p); Engine.RunFrame();
+                    Input.Press(p, parts[0] == "tap"); Engine.RunFrame();
+                    Input.Release(p, parts[0] == "tap"); Engine.RunFrame();
                     break;
                 case "drag": EventSystem.Drag(Find(arg), Num(rest)); Engine.RunFrame(); break;
                 case "press": EventSystem.PointerDown(Find(arg)); Engine.RunFrame(); break;

@@ -30,18 +30,18 @@ namespace UnityEngine
         public static float GetAxis(string a) => axes.TryGetValue(a, out var v) ? v : 0;
 
         // ---- the player's side ----
-        /// <summary>Touch 0 and the left button go down at a screen point for this frame.</summary>
-        public static void Press(Vector2 p)
+        /// <summary>Touch 0 (unless a mouse alone clicks: touch false) and the left button go down at a screen point for this frame.</summary>
+        public static void Press(Vector2 p, bool touch = true)
         {
             mousePosition = p; mouseHeld = true; mouseDown = true;
             touchList.Clear();
-            touchList.Add(new Touch { position = p, phase = TouchPhase.Began });
+            if (touch) touchList.Add(new Touch { position = p, phase = TouchPhase.Began });
         }
-        public static void Release(Vector2 p)
+        public static void Release(Vector2 p, bool touch = true)
         {
             mousePosition = p; mouseHeld = false; mouseUp = true;
             touchList.Clear();
-            touchList.Add(new Touch { position = p, phase = TouchPhase.Ended });
+            if (touch) touchList.Add(new Touch { position = p, phase = TouchPhase.Ended });
         }
         /// <summary>Holds a key, button or axis (axes take a value) until Lift.</summary>
         public static void Hold(string name, float axis = 1)
