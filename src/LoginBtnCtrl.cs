@@ -170,8 +170,6 @@ public class LoginBtnCtrl : MonoBehaviour
             }
             else
             {
-                RegProImg.SetActive(true);
-                RegProImg.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = "注册成功，正在跳转登录界面";
                 btnI =3;
                 //网络请求提交数据  用网络协程等待   
                 GetRegStatus_OnSubmitCodeStatus(Txt_PhoneNumber.text.Trim(), Docu_PwCon.text.Trim(), Docu_Name.text.Trim(), btnI);
@@ -272,7 +270,16 @@ public class LoginBtnCtrl : MonoBehaviour
             codeInfo = v.statusCode + "\n" + v.statusMsg + "\n";
             StatusNumber = v.statusCode;
             Debug.Log(StatusNumber + "提交注册资料················" + v.statusCode);
-            StartCoroutine(LoadLoginPage(btnI));
+            RegProImg.SetActive(true);
+            if (StatusNumber == "00")
+            {
+                RegProImg.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = "注册成功，正在跳转登录界面";
+                StartCoroutine(LoadLoginPage(btnI));
+            }
+            else
+            {
+                RegProImg.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = v.statusMsg;
+            }
 
         }));
        

@@ -46,6 +46,23 @@ click Canvas/PhonePage/Regi_MobileNumber_NextBtn");
         Assert.Equal("secret1", Obj("Canvas/LoginPage/Txt_Password").GetComponent<InputField>().text);
     }
 
+    [Fact]
+    public void RegisterShowsTheServersRejection()
+    {
+        string phone = NewPhone();
+        ToCodePage(phone);
+        Run($@"type Canvas/CodePage/InputFieldVerificationCode {Sms(phone)}
+click Canvas/CodePage/Regi_VerificationCode_NextBtn
+wait 2.2
+type Canvas/InfoPage/Docu_Name 小明
+type Canvas/InfoPage/Docu_Pw secret1
+type Canvas/InfoPage/Docu_PwCon secret1
+click Canvas/InfoPage/Btn_Submit
+click Canvas/InfoPage/Btn_Submit
+wait 0.2");
+        Assert.Equal("该手机号已注册", TextOf(Prompt));
+    }
+
     [Theory]
     [InlineData("", "secret1", "secret1", "昵称不能为空", "Docu_Name")]
     [InlineData("小明", "12345", "12345", "密码不能少于6位数", "Docu_Pw")]
