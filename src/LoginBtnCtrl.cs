@@ -263,7 +263,7 @@ public class LoginBtnCtrl : MonoBehaviour
         Debug.Log("中文名称：：：：：：：：" + arg3);
         string memberParams = "{" + string.Format(registerMemberUrl_Str, arg1, arg2, arg3) + "}";
         memberParams = Base64Code(memberParams);
-        string getCodeUrl = registerMemberUrl + memberParams;
+        string getCodeUrl = registerMemberUrl + Uri.EscapeDataString(memberParams);
         Debug.Log("请求路径：：：：：：：：" + registerMemberUrl);
         StartCoroutine(GetFromUrl(getCodeUrl, (v) =>
         {
@@ -475,7 +475,7 @@ public class LoginBtnCtrl : MonoBehaviour
 
     public void GetRegStatus_OnGetLoginStatus(string userLg, string passwordLg,string StatusNumber)
     {
-        string mobileNumUrl = string.Format(toLoginUrl, userLg, passwordLg);
+        string mobileNumUrl = string.Format(toLoginUrl, userLg, Uri.EscapeDataString(passwordLg));
         StartCoroutine(GetFromUrl_Token(mobileNumUrl, (v) =>
         {
             regInfo = "状态码：" + v.statusCode + "昵称：" + v.data.nickName + "token码：" + v.data.token +  "头像路径："+ v.data.headImage + "返回信息提示语："+ v.statusMsg;

@@ -31,10 +31,10 @@ click Canvas/PhonePage/Regi_MobileNumber_NextBtn");
     [Fact]
     public void RegisterThenLogInSavesPrefsLoadsMainAndRefillsNextStart()
     {
-        string phone = LogIn(NewPhone());
+        string phone = LogIn(NewPhone(), "a&b#c+1");
         Assert.Equal("Main", SceneManager.GetActiveScene().name);
         Assert.Equal(phone, PlayerPrefs.GetString("P_User"));
-        Assert.Equal("secret1", PlayerPrefs.GetString("P_Password"));
+        Assert.Equal("a&b#c+1", PlayerPrefs.GetString("P_Password"));
         Assert.Equal("小明", PlayerPrefs.GetString("mNickName"));
         Assert.NotEqual("", PlayerPrefs.GetString("mToken"));
         Assert.NotNull(GameObject.Find("DontDestroyGO"));
@@ -43,7 +43,7 @@ click Canvas/PhonePage/Regi_MobileNumber_NextBtn");
         Player.Start();
         Run("wait 0.1");
         Assert.Equal(phone, Obj("Canvas/LoginPage/Txt_User").GetComponent<InputField>().text);
-        Assert.Equal("secret1", Obj("Canvas/LoginPage/Txt_Password").GetComponent<InputField>().text);
+        Assert.Equal("a&b#c+1", Obj("Canvas/LoginPage/Txt_Password").GetComponent<InputField>().text);
     }
 
     [Fact]
