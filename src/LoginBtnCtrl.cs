@@ -461,8 +461,6 @@ public class LoginBtnCtrl : MonoBehaviour
         {
             Btn_Login.transform.Find("Text").transform.GetComponent<Text>().text = "正在登录，请稍后...";
             GetRegStatus_OnGetLoginStatus(Txt_User.text, Txt_Password.text, StatusNumber);
-            PlayerPrefs.SetString("P_User", Txt_User.text);
-            PlayerPrefs.SetString("P_Password", Txt_Password.text);
         }
         else
         {
@@ -508,6 +506,8 @@ public class LoginBtnCtrl : MonoBehaviour
         yield return null;
         if (StatusNumber == "00")
         {
+            PlayerPrefs.SetString("P_User", Txt_User.text);
+            PlayerPrefs.SetString("P_Password", Txt_Password.text);
             isLoadMainScene = true;
         }
         else

@@ -129,6 +129,7 @@ click Canvas/InfoPage/Btn_Submit");
         Run($"click Canvas/RegProImg/ConfirmBtn\ntype Canvas/LoginPage/Txt_User {NewPhone()}\ntype Canvas/LoginPage/Txt_Password nopass\nclick Canvas/LoginPage/Btn_Login\nwait 0.2");
         Assert.Equal("手机号或密码错误", TextOf(Prompt));
         Assert.Equal("Login", SceneManager.GetActiveScene().name);
+        Assert.Equal("", PlayerPrefs.GetString("P_Password"));
     }
 
     [Fact]
