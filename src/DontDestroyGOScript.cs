@@ -70,6 +70,7 @@ public class DontDestroyGOScript : MonoBehaviour
                 _cmd(root);
             }
         }
+        www.Dispose();
 
     }
 
@@ -132,6 +133,7 @@ public class DontDestroyGOScript : MonoBehaviour
             }
 
         }
+        isLoadFinish_PicLb = true;//每张图片的请求都已返回（失败的或空列表也算加载结束）
         yield return new WaitForEndOfFrame();
     }
 }
