@@ -71,7 +71,12 @@ public class GetRegStatus : MonoBehaviour
         else
         {
             Debug.Log("网络错误" + www.error);
+            if (callback != null)
+            {
+                callback(new JsonDate());//请求失败：状态码为空，不保留上一次的结果
+            }
         }
+        www.Dispose();
     }
 }
 public class JsonDate
