@@ -47,15 +47,15 @@ public class LoginCtrl_Wallet : MonoBehaviour
 	int NowSecond;
 	int i = 0;
 	/// <summary>
-	/// FixedUpdate runs at a fixed rate, so one "second" here is 31 fixed steps (i counts 1 to 31
-	/// before resetting); at the default 0.02s step that is about 0.62s, not a true second.
+	/// FixedUpdate runs at a fixed rate, so one second here is 50 fixed steps (i counts 1 to 50
+	/// before resetting) at the default 0.02s step.
 	/// </summary>
 	void FixedUpdate () 
 	{
 		if (isTiming) 
 		{
 			i++;
-			if (i > 30) 
+			if (i > 49) 
 			{
 				i = 0;
 				--NowSecond;
