@@ -171,6 +171,7 @@ public class LoginCtrl_Wallet : MonoBehaviour
 			promptTxt = "网络错误,请重新登录";
 			StartCoroutine (DelayHidden ());
 		}
+		www.Dispose ();
 	}
 
 	/// <summary>
@@ -287,5 +288,6 @@ public class LoginCtrl_Wallet : MonoBehaviour
 			promptTxt = "网络错误,请重新登录";
 			StartCoroutine (DelayHidden ());
 		}
+		www.Dispose ();
 	}
 }
