@@ -209,9 +209,7 @@ public class LoginCtrl_Wallet : MonoBehaviour
 		}
 		string RegularH = @"^1[3578][01379]\d{8}$";
 		Regex RegexH = new Regex(RegularH);//这里构造的正则表达式对象
-		// Unlike the other two patterns this one has no end anchor, so a valid 11-digit prefix
-		// followed by more characters still matches.
-		string RegularL = @"^1[34578][01256]\d{8}";
+		string RegularL = @"^1[34578][01256]\d{8}$";
 		Regex RegexL = new Regex(RegularL);
 		// The first alternative is 1 plus one digit plus 8 digits, which is only 10 digits, so it
 		// never matches after the length check above.

@@ -76,7 +76,7 @@ public class WalletTests : PlayerTest
     [InlineData("wrong", "验证码错误,请重新输入")]
     [InlineData("used", "验证码失效,请重新发送")]
     [InlineData("spaces", "请输入验证码")]
-    [InlineData("longphone", "请输入手机号：")]
+    [InlineData("longphone", "输入的手机格式不对,请重新输入")]
     public void ServerAnswersShowTheirPrompts(string answer, string message)
     {
         OpenWallet();
