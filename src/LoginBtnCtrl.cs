@@ -383,6 +383,12 @@ public class LoginBtnCtrl : MonoBehaviour
             RegProImg.SetActive(true);
             RegProImg.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = "该手机已被注册,请重新输入";
         }
+        else
+        {
+            btnI = 0;
+            RegProImg.SetActive(true);
+            RegProImg.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = "服务器内部错误，稍后再试";
+        }
         CtrlPage(btnI);
     }
 
@@ -411,6 +417,12 @@ public class LoginBtnCtrl : MonoBehaviour
             btnI = 1;
             RegProImg.SetActive(true);
             RegProImg.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = "验证码错误,请重新输入";
+        }
+        else
+        {
+            btnI = 1;
+            RegProImg.SetActive(true);
+            RegProImg.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = "服务器内部错误，稍后再试";
         }
         CtrlPage(btnI);
     }
