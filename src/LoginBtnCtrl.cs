@@ -81,7 +81,7 @@ public class LoginBtnCtrl : MonoBehaviour
         if (isTiming)
         {
             i++;
-            if (i > 30)
+            if (i > 49)
             {
                 i = 0;
                 NowSecond--;

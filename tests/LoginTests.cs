@@ -116,7 +116,7 @@ click Canvas/InfoPage/Btn_Submit");
         Run("click Canvas/CodePage/Btn_Reset\nwait 1");
         Assert.False(Obj("Canvas/CodePage/Btn_Reset").GetComponent<Button>().interactable);
         Assert.Equal("(59s)", TextOf("Canvas/CodePage/Btn_Reset/Text"));
-        Run("wait 40");
+        Run("wait 60");
         Assert.Equal("重新获取", TextOf("Canvas/CodePage/Btn_Reset/Text"));
         Assert.True(Obj("Canvas/CodePage/Btn_Reset").GetComponent<Button>().interactable);
     }
