@@ -560,7 +560,7 @@ public class LoginBtnCtrl : MonoBehaviour
 
         string strRegex = @"^1[3587][01379]\d{8}$";
         Regex regex1 = new Regex(strRegex);
-        string strRegex2 = @"^1[34578][01256]\d{8}";
+        string strRegex2 = @"^1[34578][01256]\d{8}$";
         Regex regex2 = new Regex(strRegex2);
         string strRegex3 = @"^(1[012345678]\d{8}|1[345678][012356789]\d{8})$";
         Regex regex3 = new Regex(strRegex3);
