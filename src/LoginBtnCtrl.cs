@@ -216,6 +216,7 @@ public class LoginBtnCtrl : MonoBehaviour
             RegProImg.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = "网络错误,请重新登录";
             cursorInt = 6;
         }
+        www.Dispose();
     }
     public void GetRegStatus_OnGetRegStatus(string phoneNum,int btnI)
     {
@@ -552,6 +553,7 @@ public class LoginBtnCtrl : MonoBehaviour
             RegProImg.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = "网络错误,请重新登录";
             cursorInt = 6;
         }
+        www.Dispose();
     }
 
     bool CheckPhoneIsAble(string input)
