@@ -96,9 +96,9 @@ public class GetImgsFromInterface: MonoBehaviour
     public void LoadBannerSprite(int i)
     {
         // Index i must be below RoastImgs.Length, which LoadImgFromUrl sets to the banner count
-        // before calling this.
+        // before calling this. The picture is the one just added: a failed download adds none.
         RoastImgs[i] = Instantiate(OriginRoastImgObject, ParentTransform);//生产轮播图
-        RoastImgs[i].GetComponent<Image>().sprite = spriteList[i];//遍历给轮播的特效赋值图片和文字
+        RoastImgs[i].GetComponent<Image>().sprite = spriteList[spriteList.Count - 1];//遍历给轮播的特效赋值图片和文字
         // The first page marker uses its own prefab; all markers join one ToggleGroup, so only one
         // can be on at a time.
         if (i == 0)
@@ -164,29 +164,28 @@ public class GetImgsFromInterface: MonoBehaviour
     //加载特效信息
     public void LoadSprite(int i)
     {
-        // Every list indexes rObj.list, spriteList_Eff, spriteList_EffName and spriteList_EffCount
-        // by the same i. A failed picture download skips its Add, so later sprites shift against
-        // names and effects.
+        // rObj.list, spriteList_EffName and spriteList_EffCount are indexed by the same i. A failed
+        // picture download skips its Add, so a button takes the picture just added, the last one.
         EffectBtn_hp[i] = Instantiate(OriginEffectBtn_hp_pb, ParentTransform_hp);//为热度特效按钮创造子物体
         EffectBtn_hp[i].AddComponent<EffectBtnClickHandler>().eff = rObj.list[i];//子物体分配eff
-        EffectBtn_hp[i].GetComponent<Image>().sprite = spriteList_Eff[i];//遍历给轮播的特效赋值图片和文字
+        EffectBtn_hp[i].GetComponent<Image>().sprite = spriteList_Eff[spriteList_Eff.Count - 1];//遍历给轮播的特效赋值图片和文字
         EffectBtn_hp[i].transform.Find("Text").gameObject.transform.GetComponent<Text>().text = spriteList_EffName[i];
         EffectBtn_hp[i].transform.Find("KanTxt").gameObject.transform.GetComponent<Text>().text = spriteList_EffCount[i].ToString();
         EffectBtn_hp[i].transform.Find("LoadText").gameObject.SetActive(false);
 
         EffectBtn_dt[i] = Instantiate(OriginEffectBtn_dt_pb, ParentTransform_dt);//为特效地图按钮创造子物体
         EffectBtn_dt[i].AddComponent<EffectBtnClickHandler>().eff = rObj.list[i];//子物体分配eff
-        EffectBtn_dt[i].GetComponent<Image>().sprite = spriteList_Eff[i];//遍历给轮播的特效赋值图片和文字
+        EffectBtn_dt[i].GetComponent<Image>().sprite = spriteList_Eff[spriteList_Eff.Count - 1];//遍历给轮播的特效赋值图片和文字
         EffectBtn_dt[i].transform.Find("Text").gameObject.transform.GetComponent<Text>().text = spriteList_EffName[i];
         EffectBtn_dt[i].transform.Find("KanTxt").gameObject.transform.GetComponent<Text>().text = spriteList_EffCount[i].ToString();
 
         EffectBtn_mu[i] = Instantiate(OriginEffectBtn_mu_pb, ParentTransform_mu);//为特效模型按钮创造子物体
         EffectBtn_mu[i].AddComponent<EffectBtnClickHandler>().eff = rObj.list[i];//子物体分配eff
-        EffectBtn_mu[i].GetComponent<Image>().sprite = spriteList_Eff[i];//遍历给轮播的特效赋值图片和文字
+        EffectBtn_mu[i].GetComponent<Image>().sprite = spriteList_Eff[spriteList_Eff.Count - 1];//遍历给轮播的特效赋值图片和文字
 
         EffectBtn_sc[i] = Instantiate(OriginEffectBtn_sc_pb, ParentTransform_sc);//为首创特效按钮创造子物体
         EffectBtn_sc[i].AddComponent<EffectBtnClickHandler>().eff = rObj.list[i];//子物体分配eff
-        EffectBtn_sc[i].GetComponent<Image>().sprite = spriteList_Eff[i];//遍历给轮播的特效赋值图片和文字
+        EffectBtn_sc[i].GetComponent<Image>().sprite = spriteList_Eff[spriteList_Eff.Count - 1];//遍历给轮播的特效赋值图片和文字
         EffectBtn_sc[i].transform.Find("Text").gameObject.transform.GetComponent<Text>().text = spriteList_EffName[i];
 
         Debug.Log("网络加载图片：：" + spriteList_Eff.Count + "-----------------------");

@@ -158,7 +158,7 @@ public class LoadBannerSpritesAll : MonoBehaviour
     public void LoadBannerSprite(int i)
     {
         RoastImgs[i] = Instantiate(OriginRoastImgObject, ParentTransform);
-        RoastImgs[i].GetComponent<Image>().sprite = spriteList[i];
+        RoastImgs[i].GetComponent<Image>().sprite = spriteList[spriteList.Count - 1];
         if (i == 0)
         {
             PageImgs[i] = Instantiate(OriginPageObjectDf, ParentTransformPageNums);
