@@ -2,6 +2,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using Engine = UnityEngine.Engine;
 
 public class MainHomeTests : PlayerTest
 {
@@ -107,6 +108,42 @@ public class MainHomeTests : PlayerTest
         Assert.All(banners, b => Assert.NotNull(b.GetComponent<Image>().sprite));
         Assert.Equal(banners.Select(b => b.gameObject), GetImgsFromInterface.GetInstance.RoastImgs);
         Assert.Equal(Children(Home + "Banner/PageNums").Select(b => b.gameObject), GetImgsFromInterface.GetInstance.PageImgs);
+    }
+
+    /// <summary>Runs frames until ready, then one frame with the network down: the pictures asked for then fail.</summary>
+    static void DropOneFrame(System.Func<bool> ready)
+    {
+        while (!ready()) Engine.RunFrame();
+        string server = System.Environment.GetEnvironmentVariable("AR_SERVER");
+        System.Environment.SetEnvironmentVariable("AR_SERVER", "http://127.0.0.1:1");
+        Engine.RunFrame();
+        System.Environment.SetEnvironmentVariable("AR_SERVER", server);
+    }
+
+    [Fact]
+    public void AFailedPictureLeavesOutOnlyItsOwnBannerOrButton()
+    {
+        // The scene reloads (home list pulled past the top); the third banner and the third effect picture fail.
+        var old = GetImgsFromInterface.GetInstance;
+        Run($"drag {Home}HomeList 1.2");
+        DropOneFrame(() => GetImgsFromInterface.GetInstance != old && GetImgsFromInterface.GetInstance.spriteList.Count == 1);
+        Run("wait 1");
+        var banners = Children(Home + "Banner/BannerContent");
+        Assert.Equal(3, banners.Length);
+        Assert.All(banners, b => Assert.NotNull(b.GetComponent<Image>().sprite));
+        Assert.Equal(3, Children(Home + "Banner/PageNums").Length);
+        var buttons = Children(Home + "HomeList/Content").Where(t => t.name == "EffBtn_hp(Clone)").ToArray();
+        Assert.Equal(35, buttons.Length);
+        Assert.All(buttons, b => Assert.NotNull(b.GetComponent<Image>().sprite));
+        Assert.DoesNotContain("炮台", buttons.Select(b => b.Find("Text").GetComponent<Text>().text));
+
+        var reload = Obj("Inrerface_Img_Mannger").GetComponent<LoadBannerSpritesAll>();
+        Run("send Inrerface_Img_Mannger ReLoadBannerSprites");
+        DropOneFrame(() => reload.spriteList.Count == 1);
+        Run("wait 1");
+        banners = Children(Home + "Banner/BannerContent");
+        Assert.Equal(3, banners.Length);
+        Assert.All(banners, b => Assert.NotNull(b.GetComponent<Image>().sprite));
     }
 
     [Fact]
