@@ -61,6 +61,8 @@ public class MainHomeTests : PlayerTest
         Assert.Equal(0.333f, Scroll(Home + "Banner").horizontalNormalizedPosition, 2);
         Run($"send {Home}Banner MoveToPage7 true\nsend {Home}Banner MoveToPage1 false\nwait 3");
         Assert.Equal(1f, Scroll(Home + "Banner").horizontalNormalizedPosition, 2);
+        Run($"click {Home}HomeList/Content/EffBtn_hp(Clone)\nwait 0.2\ndrag Canvas/MainUI/EffDetailPage/MuList 0.5\nwait 3");
+        Assert.Equal(0.666f, Scroll("Canvas/MainUI/EffDetailPage/MuList").verticalNormalizedPosition, 2);
     }
 
     [Fact]
