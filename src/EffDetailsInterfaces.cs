@@ -31,7 +31,7 @@ public class EffDetailsInterfaces : MonoBehaviour
     /// <summary>
     /// 查询特效详情的URL
     /// </summary>
-    private string specialDetailsUrl = "http://203.0.113.10:8080/ar/app/specialDetails.do?id={0}&token={1} ";
+    private string specialDetailsUrl = "http://203.0.113.10:8080/ar/app/specialDetails.do?id={0}&token={1}";
     // Use this for initialization
     void Start()
     {

@@ -50,7 +50,7 @@ public class UIManager : MonoBehaviour
 	public string tokenCode; //登录成功后获取到的token码//-----------------------------
 	private string statusNumber;//获取的状态码//--------------------------------
 
-	string specialDetailsUrl = "http://203.0.113.10:8080/ar/app/specialDetails.do?id={0}&token={1} ";
+	string specialDetailsUrl = "http://203.0.113.10:8080/ar/app/specialDetails.do?id={0}&token={1}";
 	int mColCount; //收藏的数量
 	int mfabCount; //点赞的数量
 	int mEffName;
