@@ -56,12 +56,13 @@ public class HomePage_Inrerface : MonoBehaviour
         if (www.isDone && string.IsNullOrEmpty(www.error))
         {
             jsonStr = www.text;
-            jsonStr.Trim();
+            jsonStr = jsonStr.Trim();
             if (!string.IsNullOrEmpty(jsonStr))
             {
                 Debug.Log(jsonStr);
                 Root root = JsonMapper.ToObject<Root>(jsonStr);
                 _cmd(root);
+                if (root.list.Count > 0)
                 Debug.Log(string.Format("图片ID号：{0}, 图片加载路径：{1}, 图片加载的状态信息:{2},图片状态码：{3}",
                     root.list[0].id,
                     root.list[0].imageUrl,
