@@ -56,6 +56,7 @@ public class LoadBannerSpritesAll : MonoBehaviour
     public void ReLoadBannerSprites()
     {
         isUpDateBanner = true;
+        foreach (Sprite s in spriteList) { Destroy(s.texture); Destroy(s); }
         spriteList.Clear();
         Debug.Log("执行清除的方法---------------------------------------------------- spriteList.Clear");
         
@@ -96,13 +97,14 @@ public class LoadBannerSpritesAll : MonoBehaviour
         if (www.isDone && string.IsNullOrEmpty(www.error))
         {
             jsonStr = www.text;
-            jsonStr.Trim();
+            jsonStr = jsonStr.Trim();
             if (!string.IsNullOrEmpty(jsonStr))
             {
                 Root root = JsonMapper.ToObject<Root>(jsonStr);
                 _cmd(root);
             }
         }
+        www.Dispose();
 
     }
 
@@ -135,7 +137,6 @@ public class LoadBannerSpritesAll : MonoBehaviour
                 Rect rect = new Rect(0, 0, texture.width, texture.height);
                 Sprite sprite = Sprite.Create(texture, rect, Vector2.zero);
                 spriteList.Add(sprite);
-                www.Dispose();
                 Debug.Log("轮播的数量：：：" + spriteList.Count);
                 if (spriteList.Count == imgsInfo.Count)
                 {
@@ -147,6 +148,7 @@ public class LoadBannerSpritesAll : MonoBehaviour
                 }
 
             }
+            www.Dispose();
 
         }
         yield return new WaitForEndOfFrame();
