@@ -139,8 +139,7 @@ public class GetImgsFromInterface: MonoBehaviour
     {
         //特效信息记录数据清除
         spriteList_Eff.Clear();
-        // These must be cleared before reloading, because the dictionaries use Add and would throw
-        // on a name already present.
+        // These are cleared before reloading, so that only the reloaded effects remain.
         spriteList_EffID.Clear();
         spriteList_EffName.Clear();
         spriteList_EffCount.Clear();
@@ -228,9 +227,7 @@ public class GetImgsFromInterface: MonoBehaviour
         if (www.isDone && string.IsNullOrEmpty(www.error))
         {
             jsonStr = www.text;
-            // Strings are immutable, so this result is discarded and jsonStr keeps any surrounding
-            // whitespace.
-            jsonStr.Trim();
+            jsonStr = jsonStr.Trim();
             if (!string.IsNullOrEmpty(jsonStr))
             {
                 // 此处解析拿到的数据
@@ -241,12 +238,11 @@ public class GetImgsFromInterface: MonoBehaviour
                 spriteList_EffCount.Clear();
                 for (int i = 0; i < rObj.list.Count; i++)
                 {
-                    // Dictionary.Add throws on a duplicate effect name, which stops the loop and
-                    // leaves the lists partly filled.
-                    spriteList_EffID.Add(rObj.list[i].effectName, rObj.list[i].id);//将特效名称和ID放在一个字典里
+                    // A duplicate effect name keeps the later effect's id and URL.
+                    spriteList_EffID[rObj.list[i].effectName] = rObj.list[i].id;//将特效名称和ID放在一个字典里
                     spriteList_EffName.Add(rObj.list[i].effectName);//SpriteList_EffName记录的是特效的名称
                     spriteList_EffCount.Add(rObj.list[i].popCount);//SpriteList_EffCount记录的是特效的热度值
-                    spriteList_EffNmUrl.Add(rObj.list[i].effectName, rObj.list[i].effectUrl);//记录特效名称对应特效Url
+                    spriteList_EffNmUrl[rObj.list[i].effectName] = rObj.list[i].effectUrl;//记录特效名称对应特效Url
                 }
 
                 // maxIndex counts server entries, not successfully downloaded pictures.
@@ -288,10 +284,9 @@ public class GetImgsFromInterface: MonoBehaviour
                 spriteList_Eff.Add(s);
                 www.Dispose();
                 Debug.Log(spriteList_Eff.Count + "特效图片数量·········");
-                // The placeholder buttons are destroyed once the download index reaches the number
-                // of placeholders. For example, 3 placeholders are removed after item 2 succeeds.
-                // If that item fails, the placeholders remain.
-                if (i == loadDfHpBtns.Length-1)
+                // The placeholder buttons are destroyed once as many pictures are in as there are
+                // placeholders, or effects if fewer. For example, 3 placeholders go with the third.
+                if (spriteList_Eff.Count == Mathf.Min(loadDfHpBtns.Length, imgsInfo.Count))
                 {
                     for (int j = 0; j < loadDfHpBtns.Length; j++)
                     {
@@ -375,7 +370,7 @@ public class GetImgsFromInterface: MonoBehaviour
         if (www.isDone && string.IsNullOrEmpty(www.error))
         {
             jsonStr = www.text;
-            jsonStr.Trim();
+            jsonStr = jsonStr.Trim();
             if (!string.IsNullOrEmpty(jsonStr))
             {
                 // 此处解析拿到的数据
