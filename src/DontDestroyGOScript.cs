@@ -63,7 +63,7 @@ public class DontDestroyGOScript : MonoBehaviour
         if (www.isDone && string.IsNullOrEmpty(www.error))
         {
             jsonStr = www.text;
-            jsonStr.Trim();
+            jsonStr = jsonStr.Trim();
             if (!string.IsNullOrEmpty(jsonStr))
             {
                 Root root = JsonMapper.ToObject<Root>(jsonStr);
@@ -122,7 +122,6 @@ public class DontDestroyGOScript : MonoBehaviour
                 Rect rect = new Rect(0, 0, texture.width, texture.height);
                 Sprite sprite = Sprite.Create(texture, rect, Vector2.zero);
                 spriteList.Add(sprite);
-                www.Dispose();
                 Debug.Log("轮播的数量：：：" + spriteList.Count);
 
                 if (spriteList.Count == imgsInfo.Count)
@@ -131,6 +130,7 @@ public class DontDestroyGOScript : MonoBehaviour
                     isLoadFinish_PicLb = true;
                 }
             }
+            www.Dispose();
 
         }
         isLoadFinish_PicLb = true;//每张图片的请求都已返回（失败的或空列表也算加载结束）

@@ -249,6 +249,7 @@ public class GetImgsFromInterface: MonoBehaviour
                 ButtonScrollListHP.GetInstance.maxIndex = rObj.list.Count;
             }
         }
+        www.Dispose();
     }
 
     /// <summary>
@@ -282,7 +283,6 @@ public class GetImgsFromInterface: MonoBehaviour
                 Sprite s = Sprite.Create(t, rect, new Vector2(0, 0));//精灵Image格式
                 //通过Url获取到的精灵添加到服务器获取的数据数组中----还没来得及创建子物体--------
                 spriteList_Eff.Add(s);
-                www.Dispose();
                 Debug.Log(spriteList_Eff.Count + "特效图片数量·········");
                 // The placeholder buttons are destroyed once as many pictures are in as there are
                 // placeholders, or effects if fewer. For example, 3 placeholders go with the third.
@@ -307,6 +307,7 @@ public class GetImgsFromInterface: MonoBehaviour
                 }
                 LoadSprite(i);
             }
+            www.Dispose();
         }
 
         // Waits a frame so the buttons just created are laid out before both scroll lists start
@@ -378,6 +379,7 @@ public class GetImgsFromInterface: MonoBehaviour
                 _cmd(r);
             }
         }
+        www.Dispose();
     }
 
     /// <summary>
@@ -428,7 +430,6 @@ public class GetImgsFromInterface: MonoBehaviour
                 Rect rect = new Rect(0, 0, t.width, t.height);//锚点 中心 转图片
                 Sprite s = Sprite.Create(t, rect, new Vector2(0, 0));//精灵Image格式
                 spriteList.Add(s);
-                www.Dispose();
 
                 Debug.Log("轮播的数量：：：" + spriteList.Count);
                 //这里的代码执行如果 判断是小于0 就说明云端没有轮播的数据，那么久销毁界面加载过程中的那个轮播的设定的数据
@@ -452,6 +453,7 @@ public class GetImgsFromInterface: MonoBehaviour
                 // after the slideshow is enabled.
                 LoadBannerSprite(i);
             }
+            www.Dispose();
         }
         yield return new WaitForEndOfFrame();
     }

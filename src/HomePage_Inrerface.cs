@@ -70,6 +70,7 @@ public class HomePage_Inrerface : MonoBehaviour
                     root.statusCode));
             }
         }
+        www.Dispose();
     }
 
     /// <summary>
@@ -98,8 +99,8 @@ public class HomePage_Inrerface : MonoBehaviour
                 Rect rect = new Rect(0, 0, texture.width, texture.height);
                 Sprite sprite = Sprite.Create(texture, rect, Vector2.zero);
                 spriteList.Add(sprite);
-                www.Dispose();
             }
+            www.Dispose();
 
         }
         yield return new WaitForEndOfFrame();
