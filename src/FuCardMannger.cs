@@ -65,6 +65,7 @@ public class FuCardMannger : MonoBehaviour {
         {
             redPack.SetActive(true);//激活红包
             ScanFrame.SetActive(false);
+            mAudioSource = this.gameObject.GetComponent<AudioSource>();
             mAudioSource.clip = hahaClip;
             mAudioSource.loop = false;
             mAudioSource.Play();
@@ -232,8 +233,10 @@ public class FuCardMannger : MonoBehaviour {
         request = UnityWebRequest.GetAssetBundle(uri);
         yield return request.Send();
         ab = (request.downloadHandler as DownloadHandlerAssetBundle).assetBundle;
+        if (ab == null) { request.Dispose(); yield break; }
         //下载后将模型存入到列表里面去
         AllRedPackGoes.Add(ab.LoadAsset<GameObject>("5gcoin"));
+        ab.Unload(false);
         yield return request.isDone;
         request.Dispose();
 
@@ -243,8 +246,10 @@ public class FuCardMannger : MonoBehaviour {
         request = UnityWebRequest.GetAssetBundle(uri);
         yield return request.Send();
         ab = (request.downloadHandler as DownloadHandlerAssetBundle).assetBundle;
+        if (ab == null) { request.Dispose(); yield break; }
         //下载后将模型存入到列表里面去
         AllRedPackGoes.Add(ab.LoadAsset<GameObject>("redpack"));
+        ab.Unload(false);
         yield return request.isDone;
         request.Dispose();
 
@@ -254,16 +259,18 @@ public class FuCardMannger : MonoBehaviour {
         request = UnityWebRequest.GetAssetBundle(uri);
         yield return request.Send();
         ab = (request.downloadHandler as DownloadHandlerAssetBundle).assetBundle;
+        if (ab == null) { request.Dispose(); yield break; }
         //下载后将模型存入到列表里面去
         AllRedPackGoes.Add(ab.LoadAsset<GameObject>("imgbounced"));
+        ab.Unload(false);
         yield return request.isDone;
         request.Dispose();
 
 
         //将加载的模型瞬间赋值
         coinPrefabs = AllRedPackGoes[0];
-        redPack = AllRedPackGoes[1];
-        Img_Bounced = AllRedPackGoes[2];
+        redPack = Instantiate(AllRedPackGoes[1]);
+        Img_Bounced = Instantiate(AllRedPackGoes[2]);
 
     }
 

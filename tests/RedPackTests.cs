@@ -149,4 +149,22 @@ public class RedPackTests : PlayerTest
         Assert.Equal(Vector3.zero, Obj("EasyAR_Startup/CameraPose/ARCamera").transform.localPosition);
         Assert.Equal(new Vector3(0, 20, 0), Obj("EasyAR_Startup/CameraPose").transform.localPosition);
     }
+
+    [Fact]
+    public void CardSeenBeforeTheScanPageAndItsBundlesMissingOnTheServerRaiseNothing()
+    {
+        var log = new System.Text.StringBuilder();
+        var output = Debug.Output;
+        Debug.Output = s => log.AppendLine(s);
+        try
+        {
+            Engine.LoadScene("Main");
+            Run("wait 1.5\nsend GO RedPackActive"); // before 扫一扫 ever played the background audio
+            Assert.True(Obj(Card + "PromptTxt").activeSelf);
+            Assert.Equal("hahaClip", Obj("GO").GetComponent<AudioSource>().clip.name);
+            Run("send GO InstRedPack\nwait 1"); // the server has no 5gcoin, redpack or imgbounced bundle
+            Assert.DoesNotContain("Exception", log.ToString());
+        }
+        finally { Debug.Output = output; }
+    }
 }
