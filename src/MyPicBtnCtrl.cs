@@ -81,7 +81,7 @@ public class MyPicBtnCtrl : MonoBehaviour
             }
             else
             {
-                h_y = Mathf.FloorToInt((gameObject.transform.GetComponent<GameCon>().picAddreess.Count - 6) / 3);
+                h_y = Mathf.CeilToInt((gameObject.transform.GetComponent<GameCon>().picAddreess.Count - 6) / 3f);
                 PicEditGridConnent.GetComponent<RectTransform>().sizeDelta = new Vector2(350, 600 + h_y * 300);
 
             }
@@ -237,7 +237,7 @@ public class MyPicBtnCtrl : MonoBehaviour
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), "arquick?");
 
             //调用Intent.setType(),设置分享内容的类型：MIME type
-            intentObject.Call<AndroidJavaObject>("setType", "image/jpeg/video");
+            intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
 
 
             //调用Intent.createChooser()

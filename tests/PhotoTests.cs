@@ -128,6 +128,7 @@ wait 0.5");
 
     [Theory]
     [InlineData(5, 600)]
+    [InlineData(7, 900)]
     [InlineData(9, 900)]
     public void PhotoGridGrowsARowOf300PerThreePhotosPastSix(int photos, float height)
     {
