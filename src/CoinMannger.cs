@@ -267,6 +267,7 @@ public class CoinMannger : MonoBehaviour {
             PromptTxt.transform.GetComponent<Text>().text = "网络错误,请重新登录"; 
             StartCoroutine(DelayHidden());
         }
+        www.Dispose();
     }
 
     public void GetRedStatus_OnScanForwardRedPackStatus(string imgId, string token)
@@ -304,6 +305,8 @@ public class CoinMannger : MonoBehaviour {
             {
                 mAudioSource.clip = noCoinClip;
                 NotFoundTarget();
+
+                ScanFrame.SetActive(true);
             }
             else if (v.code == "88")
             {
@@ -317,7 +320,10 @@ public class CoinMannger : MonoBehaviour {
                 NotFoundTarget();
 
                 PromptTxt.transform.GetComponent<Text>().text = "恭喜您已经抢到所有红包了!";
-                StartCoroutine(DelayHidden());
+                if (notFoud)
+                {
+                    StartCoroutine(DelayHidden());
+                }
 
                 ScanFrame.SetActive(true);
             }
@@ -325,6 +331,8 @@ public class CoinMannger : MonoBehaviour {
             {
                 PromptTxt.transform.GetComponent<Text>().text = "网络错误,请重新登录"; 
                 StartCoroutine(DelayHidden());
+
+                ScanFrame.SetActive(true);
             }
         }));
     }
@@ -350,6 +358,7 @@ public class CoinMannger : MonoBehaviour {
             PromptTxt.transform.GetComponent<Text>().text = "网络错误,请重新登录"; 
             StartCoroutine(DelayHidden());
         }
+        www.Dispose();
     }
 
     public void GetRedStatus_OnScanFinishRedPackStatus(string imgId,int gbNumber,string token)
@@ -438,6 +447,7 @@ public class CoinMannger : MonoBehaviour {
             PromptTxt.transform.GetComponent<Text>().text = "网络错误,请重新登录"; 
             StartCoroutine(DelayHidden());
         }
+        www.Dispose();
     }
     #endregion
 
