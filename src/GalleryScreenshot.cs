@@ -27,6 +27,12 @@ public class GalleryScreenshot : MonoBehaviour
         ScreenshotManager.ImageFinishedSaving = (System.Action)System.Delegate.Combine(ScreenshotManager.ImageFinishedSaving, new System.Action(ImageSaved));
     }
 
+    void OnDestroy()
+    {
+        ScreenshotManager.ScreenshotFinishedSaving = (System.Action)System.Delegate.Remove(ScreenshotManager.ScreenshotFinishedSaving, new System.Action(ScreenshotSaved));
+        ScreenshotManager.ImageFinishedSaving = (System.Action)System.Delegate.Remove(ScreenshotManager.ImageFinishedSaving, new System.Action(ImageSaved));
+    }
+
     /// <summary>
     /// Only arms the countdown. FixedUpdate counts it down and takes the photo.
     /// </summary>

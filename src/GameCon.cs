@@ -70,6 +70,7 @@ public class GameCon : MonoBehaviour {
 
         // 最后将这些纹理数据，成一个jpg图片文件  
         byte[] bytes = screenShot.EncodeToJPG();
+        Destroy(screenShot);
         // Other platforms save under persistentDataPath. Android saves into the gallery folder.
         string path_root = Application.persistentDataPath + "/";
         if (Application.platform == RuntimePlatform.Android) {

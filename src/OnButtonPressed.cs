@@ -11,6 +11,7 @@ public class OnButtonPressed : MonoBehaviour, IPointerDownHandler, IPointerUpHan
 {
 
     public bool isDown;
+    bool isRecording;
     float lastIsDownTime;
     float nowTime;
     public float curTime;
@@ -47,10 +48,15 @@ public class OnButtonPressed : MonoBehaviour, IPointerDownHandler, IPointerUpHan
                     StartCoroutine(Img_SavePicFalse());
                 }
             }
-            StartRecord();
+            if (!isRecording)
+            {
+                isRecording = true;
+                StartRecord();
+            }
         }
         else
         {
+            isRecording = false;
             StopRecord();
         }
     }
