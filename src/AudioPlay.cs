@@ -28,9 +28,7 @@ public class AudioPlay : MonoBehaviour {
 
 			ray = Camera.main.ScreenPointToRay (Input.mousePosition);
 
-			if (Physics.Raycast (ray, out hit)) {
-
-				intTag = int.Parse (hit.transform.tag);
+			if (Physics.Raycast (ray, out hit) && int.TryParse (hit.transform.tag, out intTag) && intTag >= 0 && intTag < mAudioSource.Length) {
 
 				for (int i = 0; i < mAudioSource.Length; i++) {
 

@@ -152,6 +152,11 @@ public class EffectTests : ARTest
         Tap(fish[1].transform.position);
         Tap(fish[2].transform.position);
         Assert.True(fish[2].isPlaying && !fish[1].isPlaying);
+        // Anything else tapped, untagged or tagged past the fish, changes nothing and throws nothing.
+        var rock = new GameObject("Rock", typeof(BoxCollider)).transform;
+        rock.position = fish[0].transform.position + Vector3.up * 10;
+        Assert.Empty(Errors(() => { Tap(rock.position); rock.gameObject.tag = "3"; Tap(rock.position); }));
+        Assert.True(fish[2].isPlaying);
 
         Next(25);
         Tap(At("Ball"));
@@ -206,6 +211,17 @@ public class EffectTests : ARTest
         var spin = disc.eulerAngles;
         Run("wait 0.5");
         Assert.True(spin == disc.eulerAngles && disc.Find("Piece1").GetComponent<Rigidbody>() != null && disc.GetComponent<AudioSource>().clip.name == "posui");
+    }
+
+    /// <summary>The exceptions that the engine logged while ACT ran.</summary>
+    static string[] Errors(System.Action act)
+    {
+        var log = new System.Collections.Generic.List<string>();
+        var output = Debug.Output;
+        Debug.Output = log.Add;
+        try { act(); }
+        finally { Debug.Output = output; }
+        return log.Where(l => l.StartsWith("Exception")).ToArray();
     }
 
     [Fact]
