@@ -47,15 +47,17 @@ public class AwakeFighter : MonoBehaviour
     {
         if (Input.GetMouseButtonDown(0))
         {
-            if (!UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId))
+            if (!UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(Input.touchCount > 0 ? Input.GetTouch(0).fingerId : -1))
             {
                 //从主摄像机（都好要有MainCamera标记）发出一条射线
                 ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 
-                if (Physics.Raycast(ray, out hit))
+                RaycastHit tapped;
+                if (Physics.Raycast(ray, out tapped))
                 {
-                    if (hit.collider.tag == "Fig")
+                    if (tapped.collider.tag == "Fig")
                     {
+                        hit = tapped;
                         hit.transform.GetComponent<Rigidbody>().useGravity = true;
                         hit.transform.GetComponent<Rigidbody>().drag = 1.2f;
                         hit.transform.GetComponent<Rigidbody>().AddForce(Vector3.up * 10f, ForceMode.Impulse);
@@ -97,8 +99,8 @@ public class AwakeFighter : MonoBehaviour
         // second that is 120 units per second.
         transform.position = Vector3.MoveTowards(transform.position, movePoint, 2f);
 
-        // hit holds the latest raycast result, even one that is not "Fig". The object it names
-        // turns 10 degrees per frame until it drops below y = -30.
+        // hit holds the latest tapped "Fig"; a tap that misses or hits anything else leaves it. The
+        // object it names turns 10 degrees per frame until it drops below y = -30.
         if (isRotate && hit.transform.gameObject != null)
         {
             hit.transform.Rotate(new Vector3(10, 0, 0));

@@ -189,9 +189,12 @@ public class EffectTests : ARTest
         var robot = Placed("attackrobot")[0];
         Assert.Equal("attack", Playing(robot));
         var figs = new[] { Go("Fighter0"), Go("Fighter1"), Go("Fighter2") };
-        foreach (var f in figs) Tap(f.transform.position);
-        Assert.True(figs[2].GetComponent<Rigidbody>().useGravity && Playing(figs[2]) == "fall" && Playing(robot) == "");
-        Run("wait 7");
+        void Mouse(Vector3 w) => Run($"mouse {(int)Screen(w).x} {(int)Screen(w).y}");
+        Tap(figs[0].transform.position);
+        Mouse(figs[1].transform.position); // a desktop click, no touch
+        Tap(figs[2].transform.position);
+        Assert.True(figs[1].GetComponent<Rigidbody>().useGravity && figs[2].GetComponent<Rigidbody>().useGravity && Playing(figs[2]) == "fall" && Playing(robot) == "");
+        Run("tap 100 100\nwait 7"); // a miss leaves the falling fighter to fall and go
         Assert.True(figs[0].transform.position.y < 0 && figs[2] == null);
 
         Random.InitState(7); // the first helicopter comes 1.6 beyond the tap, in view

@@ -20,6 +20,7 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get; set; }
         public static Touch GetTouch(int i) => touchList[i];
+        public static int touchCount => touchList.Count;
         public static bool GetMouseButtonDown(int b) => b == 0 && mouseDown;
         public static bool GetMouseButton(int b) => b == 0 && mouseHeld;
         public static bool GetKey(KeyCode k) => held.Contains(k.ToString());
