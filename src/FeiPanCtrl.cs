@@ -27,27 +27,29 @@ public class FeiPanCtrl : MonoBehaviour
     {
         if (Input.GetMouseButtonDown(0))
         {
-            if (!UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId))
+            if (!UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(Input.touchCount > 0 ? Input.GetTouch(0).fingerId : -1))
             {
                 //从主摄像机（都好要有MainCamera标记）发出一条射线
                 ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 
                 if (Physics.Raycast(ray, out hit))
                 {
-                    if (hit.transform.tag == "FeiPan")
+                    if (hit.transform.tag == "FeiPan" && hit.transform == transform)
                     {
                         mAudioSource.clip = poSuiClip;
                         mAudioSource.pitch = 3.0f;
                         mAudioSource.Play();
 
 
-                        // GetComponentsInChildren also returns the tapped object's own Transform.
-                        // Each piece gets a Rigidbody, so it falls under gravity.
+                        // GetComponentsInChildren also returns the tapped object's own Transform,
+                        // which has its Rigidbody from Start. Each piece without one gets a Rigidbody,
+                        // so it falls under gravity.
                         Transform[] m_transBrick = hit.transform.gameObject.GetComponentsInChildren<Transform>();
 
                         for (int i =0;i<m_transBrick.Length;i++)
                         {
-                            m_transBrick[i].gameObject.AddComponent<Rigidbody>();
+                            if (m_transBrick[i].GetComponent<Rigidbody>() == null)
+                                m_transBrick[i].gameObject.AddComponent<Rigidbody>();
                         }
 
                         // Stops this disc's spin of 5 degrees per frame.

@@ -214,6 +214,9 @@ public class EffectTests : ARTest
         var spin = disc.eulerAngles;
         Run("wait 0.5");
         Assert.True(spin == disc.eulerAngles && disc.Find("Piece1").GetComponent<Rigidbody>() != null && disc.GetComponent<AudioSource>().clip.name == "posui");
+        var disc2 = Placed("shotplate")[1].transform;
+        Mouse(disc2.position);
+        Assert.NotNull(disc2.Find("Piece1").GetComponent<Rigidbody>());
     }
 
     /// <summary>The exceptions that the engine logged while ACT ran.</summary>
