@@ -38,7 +38,7 @@ public class HelicopterCtrl : MonoBehaviour
         if (Input.GetMouseButtonDown(0) && !EventSystem.current.IsPointerOverGameObject())
         {
             ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-            if (Physics.Raycast(ray, out hit) && hit.transform.tag == "heli")
+            if (Physics.Raycast(ray, out hit) && hit.transform.tag == "heli" && hit.transform == transform)
             {
                 hit.transform.GetComponent<Rigidbody>().useGravity = true;
                 // High drag slows the fall, and the small upward impulse gives a hop first.
@@ -70,7 +70,7 @@ public class HelicopterCtrl : MonoBehaviour
         }
         if (isRotate == true)
         {
-            hit.transform.Rotate(new Vector3(eulerAngles, 0, 0));
+            transform.Rotate(new Vector3(eulerAngles, 0, 0));
         }
     }
 
@@ -104,30 +104,30 @@ public class HelicopterCtrl : MonoBehaviour
         yield return new WaitForSeconds(1.5f);
 
         go = Instantiate<GameObject>(shot_prefab);
-        go.transform.parent = GameObject.Find("Object001").transform;
-        go.transform.localPosition = go.transform.parent.parent.position;
+        go.transform.parent = transform.Find("Object001");
+        go.transform.position = go.transform.parent.parent.position;
         go.transform.localEulerAngles = new Vector3(0, -90, 0);
         AllShot.Add(go);
 
         yield return new WaitForSeconds(1);
         go = Instantiate<GameObject>(shot_prefab);
-        go.transform.parent = GameObject.Find("Object001").transform;
-        go.transform.localPosition = go.transform.parent.parent.position;
+        go.transform.parent = transform.Find("Object001");
+        go.transform.position = go.transform.parent.parent.position;
         go.transform.localEulerAngles = new Vector3(0, -90, 0);
         AllShot.Add(go);
 
 
         yield return new WaitForSeconds(1);
         go = Instantiate<GameObject>(shot_prefab);
-        go.transform.parent = GameObject.Find("Object001").transform;
-        go.transform.localPosition = go.transform.parent.parent.position;
+        go.transform.parent = transform.Find("Object001");
+        go.transform.position = go.transform.parent.parent.position;
         go.transform.localEulerAngles = new Vector3(0, -90, 0);
         AllShot.Add(go);
 
         yield return new WaitForSeconds(1);
         go = Instantiate<GameObject>(shot_prefab);
-        go.transform.parent = GameObject.Find("Object001").transform;
-        go.transform.localPosition = go.transform.parent.parent.position;
+        go.transform.parent = transform.Find("Object001");
+        go.transform.position = go.transform.parent.parent.position;
         go.transform.localEulerAngles = new Vector3(0, -90, 0);
         AllShot.Add(go);
 

@@ -201,11 +201,14 @@ public class EffectTests : ARTest
         Next(27, 540, 100);
         Run("wait 2.5");
         var heli = Placed("helicopter").OrderBy(h => h.transform.position.z).First().transform;
-        Assert.NotNull(Go("Object001").transform.Find("shot(Clone)"));
+        var other = Placed("helicopter").Single(h => h.transform != heli);
+        foreach (var h in new[] { heli, other.transform }) // each fires its own shots from where it is
+            Near(new Vector3(h.position.x, 0, h.position.z), Vector3.Scale(h.Find("Object001/shot(Clone)").position, new Vector3(1, 0, 1)));
         float y = heli.position.y;
         Tap(heli.position);
-        Run("wait 1.5");
-        Assert.True(heli.position.y < y - 0.5f && heli.GetComponent<AudioSource>().clip.name == "crashed");
+        Assert.Empty(Errors(() => Run("wait 0.3\ntap 100 1900\nwait 0.3"))); // a miss while it turns
+        Run("wait 0.9");
+        Assert.True(heli.position.y < y - 0.5f && heli.GetComponent<AudioSource>().clip.name == "crashed" && Playing(other) == "");
 
         Next(24);
         Run("wait 2");
