@@ -83,7 +83,7 @@ public class MyFBtnCtrl : MonoBehaviour
     public void SelectedTick()
     {
         Debug.Log("执行编制事件了吗？---------------------------------------------");
-        if (EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId))
+        if (EventSystem.current.IsPointerOverGameObject(Input.touchCount > 0 ? Input.GetTouch(0).fingerId : -1))
         {
             Debug.Log(EventSystem.current.currentSelectedGameObject.name + "点到了UGUI`````````");
             go = EventSystem.current.currentSelectedGameObject;
