@@ -76,7 +76,7 @@ namespace UnityEngine
                     near = Math.Max(near, Math.Min(t1, t2));
                     far = Math.Min(far, Math.Max(t1, t2));
                 }
-                if (near > far || near < 0 || near >= best) continue;
+                if (!(near <= far) || near < 0 || near >= best) continue; // a ray along a face (NaN) misses
                 best = near;
                 hit = new RaycastHit { collider = c, distance = near, point = ray.GetPoint(near) };
             }
