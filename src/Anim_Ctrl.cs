@@ -76,9 +76,9 @@ public class Anim_Ctrl : MonoBehaviour
 
         if (Input.GetMouseButtonDown(0))
         {
-            // Taps that land on a UI element, tested with the first touch's finger id, are
-            // ignored.
-            if (!UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId))
+            // Taps that land on a UI element, tested with the first touch's finger id (the mouse's,
+            // -1, when there is no touch), are ignored.
+            if (!UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(Input.touchCount > 0 ? Input.GetTouch(0).fingerId : -1))
             {
                 //从主摄像机（都好要有MainCamera标记）发出一条射线
                 ray = Camera.main.ScreenPointToRay(Input.mousePosition);

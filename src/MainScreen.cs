@@ -192,7 +192,7 @@ public class MainScreen : MonoBehaviour
         if (Input.GetMouseButtonDown(0) && !this.gameObject.transform.GetComponent<FuCardMannger>().isScanning)
         {
             //如果点击在UGUI上则返回
-            if (EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId))
+            if (EventSystem.current.IsPointerOverGameObject(Input.touchCount > 0 ? Input.GetTouch(0).fingerId : -1))
                 return;
             //点击屏幕则自动摄像机恢复到原来状态
             this.gameObject.transform.GetComponent<FuCardMannger>().ResetCameraPos();

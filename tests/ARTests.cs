@@ -57,6 +57,8 @@ public class ARTests : ARTest
         Run("tap 540 1200");
         // 10 nearer than GO (the origin, 40 below the camera) on the tap's ray
         Assert.Equal(Camera.main.ScreenToWorldPoint(new Vector3(540, 1200, 30)), Assert.Single(Placed("fire")).transform.position);
+        Run("mouse 540 1200"); // a mouse alone, as on a desktop
+        Assert.Equal(2, Placed("fire").Length);
         Run(Back + "\nwait 0.1");
         Assert.Empty(Placed("fire"));
         Assert.True(!Capturing && EasyAR.Engine.Paused);

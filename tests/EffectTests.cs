@@ -90,6 +90,8 @@ public class EffectTests : ARTest
         Near(at, rex.position);
         Run("wait 16");
         Near(At("W1"), rex.position);
+        Run($"mouse {(int)Screen(rex.position).x} {(int)Screen(rex.position).y}"); // a mouse alone
+        Assert.Contains(anim.state, new[] { "JumpT", "AttackT", "JumpAttackT", "HitT" });
 
         var raptor = Go("Raptor").transform;
         var from = raptor.position + new Vector3(0, 0, 4.8f);
