@@ -92,6 +92,10 @@ public class MainScreen : MonoBehaviour
     private IEnumerator InstEff(string str)
     {
         clickScreenImg.SetActive(true);
+        foreach (Graphic item in clickScreenImg.GetComponentsInChildren<Graphic>())
+        {
+            item.CrossFadeAlpha(1, 0, true);
+        }
         Debug.Log("当前时间：" + System.DateTime.Now);
         Debug.Log("GetImgsFromInterface.GetInstance.GetImgEffUrl(UIManager.GetInstance.clickGoName)  地址：：" + url);
         request = UnityWebRequest.GetAssetBundle(url);
@@ -100,6 +104,11 @@ public class MainScreen : MonoBehaviour
         isloadasset = true;
         yield return request.Send();
         ab = ((DownloadHandlerAssetBundle)request.downloadHandler).assetBundle;
+        // A failed download has no bundle: DelayHidden shows the error and the next tap tries again.
+        if (ab == null)
+        {
+            yield break;
+        }
         //截切URL
         string[] urlArray = url.Split('/');//截取URL下载的地址
         str = urlArray[urlArray.Length - 1].Trim();//截取特效预制体URL的最后一个名称
@@ -132,15 +141,15 @@ public class MainScreen : MonoBehaviour
     }
     /// <summary>
     /// This sets the overlay timeline after a download. Progress text shows for 0.5 s, the ready
-    /// message for 1 s, then every Graphic fades over 2 s before the panel is deactivated, about
-    /// 3.5 s in total.
+    /// message (or the network error, when InstEff got no bundle) for 1 s, then every Graphic fades
+    /// over 2 s before the panel is deactivated, about 3.5 s in total.
     /// </summary>
     private IEnumerator DelayHidden()
     {
         // "{0:0%}" scales by 100 and rounds, so a progress of 0.42 shows as "42%".
         clickScreenImg.transform.Find("Text").transform.GetComponent<Text>().text = "正在实例化......" + string.Format("{0:0%}", request.downloadProgress);
         yield return new WaitForSeconds(0.5f);
-        clickScreenImg.transform.Find("Text").transform.GetComponent<Text>().text = "实例化完成，点击屏幕加入特效！";
+        clickScreenImg.transform.Find("Text").transform.GetComponent<Text>().text = ab != null ? "实例化完成，点击屏幕加入特效！" : "网络错误,请重新点击屏幕";
         yield return new WaitForSeconds(1f);
         Component[] comps = clickScreenImg.GetComponentsInChildren<Component>();
         foreach (var item in comps)
