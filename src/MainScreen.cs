@@ -206,11 +206,11 @@ public class MainScreen : MonoBehaviour
             //点击屏幕则自动摄像机恢复到原来状态
             this.gameObject.transform.GetComponent<FuCardMannger>().ResetCameraPos();
             #region 网络加载特效1
-            // A bundle is requested only for a name not yet in AllEffGoesName, so each effect is
-            // downloaded once per session. The first tap only starts the download. The loop below
-            // finds nothing until InstEff has added the prefab, so the effect appears on a later
-            // tap.
-            if (!AllEffGoesName.Contains(effName))
+            // A bundle is requested only for a name not yet in AllEffGoesName, and not while a
+            // download runs, so each effect is downloaded once per session. The first tap only
+            // starts the download. The loop below finds nothing until InstEff has added the
+            // prefab, so the effect appears on a later tap.
+            if (!AllEffGoesName.Contains(effName) && !isloadasset)
             {
                 StartCoroutine(InstEff(effName));
                 Debug.Log("特效名字effName：：：：：" + effName);
@@ -1030,6 +1030,12 @@ public class MainScreen : MonoBehaviour
         // appearing after the list is cleared. It also stops any running download or overlay
         // coroutine.
         StopAllCoroutines();
+        // A download still running stops with InstEff, and Update shows its progress no more.
+        if (request != null)
+        {
+            request.Dispose();
+        }
+        isloadasset = false;
         // The audio is reset only when something was placed. With an empty list, only the shared
         // plane is hidden.
         if (AllGoes.Count > 0)
