@@ -30,7 +30,7 @@ public class Animal_Auto_Butterfly : MonoBehaviour
         //看向目标
         transform.LookAt(m_currentNode.transform);
         //获取旋转后的角度
-        Vector3 b_v = transform.eulerAngles * 0.4f;
+        Vector3 b_v = transform.eulerAngles;
         float b = b_v.y;
         //设置匀速转过去
         float c = Mathf.MoveTowardsAngle(a, b, 20.0f * Time.deltaTime);

@@ -18,7 +18,10 @@ public class EffectTests : ARTest
         Run("tap 540 960\nwait 1");
         var din = Part<Din_Auto>("Din");
         Assert.Equal("P_02", din.m_currentNode.name);
+        var fly = Go("Butterfly").transform;
+        fly.position += new Vector3(10, 0, 0); // off the nodes' line, it turns back to them
         Run("wait 3");
+        Assert.InRange(fly.position.x, 5, 9);
         Assert.Equal("Barking", din.V_Ani.state);
         // The dog stops while it barks, until it moves again.
         var dog = Go("Dog").transform;
