@@ -5,7 +5,7 @@ public class EnemyController : MonoBehaviour {
 
     public GameObject towerPrefab;
     public float enemyLife = 80f;
-    private float speed = 2f;
+    private float speed = 120f;
     public static float damage = 2f;
     private float distance;
     public bool isAttack;
@@ -24,7 +24,7 @@ public class EnemyController : MonoBehaviour {
 	void Update () {
         if (!TowerController.isDamage)
         {
-            this.transform.position = Vector3.MoveTowards(this.transform.position, towerPrefab.transform.position, speed);
+            this.transform.position = Vector3.MoveTowards(this.transform.position, towerPrefab.transform.position, speed * Time.deltaTime);
             
 
             distance = Vector3.Distance(this.transform.position, towerPrefab.transform.position);

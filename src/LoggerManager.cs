@@ -40,11 +40,14 @@ public class LoggerManager : MonoBehaviour {
     private void OnTrackingEnemyFound()
     {
         isFoundEnemy = true;
-        GameObject enemy = Instantiate(enemyPrefab[Random.Range(0, 3)]);
+        GameObject enemy = Instantiate(enemyPrefab[Random.Range(0, enemyPrefab.Length)]);
         enemy.transform.parent = this.transform;
-        int t_Num = Random.Range(0, 3);
+        int t_Num = Random.Range(0, enemyPoint.Length);
         enemy.transform.position = enemyPoint[t_Num].position;
-        enemy.transform.LookAt(towerPrefab.transform);
+        //敌人朝向并走向场景中的防御塔，而不是预制体
+        GameObject tower = GetComponentInChildren<TowerController>().gameObject;
+        enemy.transform.LookAt(tower.transform);
+        enemy.GetComponent<EnemyController>().towerPrefab = tower;
     }
 
     private void OnTrackingLost()

@@ -265,6 +265,13 @@ public class EffectTests : ARTest
         Run("wait 4");
         Assert.Equal(2, Object.FindObjectsOfType<EnemyController>().Length);
         Assert.Equal("Attack", Part<EnemyController>("enemy(Clone)").GetComponent<Animator>().state);
+        // Placed elsewhere (as its AR target may put it), new enemies still face and reach its tower.
+        Placed("towerdefense")[0].transform.position += new Vector3(200, 0, 0);
+        Run("wait 3");
+        var at = Part<TowerController>("tower(Clone)").transform.position;
+        Assert.Equal(3, Object.FindObjectsOfType<EnemyController>().Length);
+        Assert.All(Object.FindObjectsOfType<EnemyController>(), e => Assert.True(Vector3.Distance(e.transform.position, at) is >= 118 and <= 120
+            && (e.transform.forward - (at - e.transform.position).normalized).magnitude < 0.02f));
     }
 
     [Fact]
