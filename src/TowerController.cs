@@ -46,5 +46,6 @@ public class TowerController : MonoBehaviour {
         GameObject bullet = Instantiate(bulletPrefab);
         bullet.transform.parent = transform;
         bullet.transform.position = transform.position + new Vector3(0, 200, 0);
+        bullet.GetComponent<Bullet>().tower = gameObject; // 子弹以场景中的这座塔为准，而不是预制体
     }
 }

@@ -272,6 +272,10 @@ public class EffectTests : ARTest
         Assert.Equal(3, Object.FindObjectsOfType<EnemyController>().Length);
         Assert.All(Object.FindObjectsOfType<EnemyController>(), e => Assert.True(Vector3.Distance(e.transform.position, at) is >= 118 and <= 120
             && (e.transform.forward - (at - e.transform.position).normalized).magnitude < 0.02f));
+        // Its bullets chase from that tower and turn it toward the nearest enemy, not the prefab.
+        Run("tap 540 960\nwait 0.1");
+        var placed = Part<TowerController>("tower(Clone)").transform;
+        Assert.Contains(Object.FindObjectsOfType<EnemyController>(), e => (placed.forward - (e.transform.position - placed.position).normalized).magnitude < 0.02f);
     }
 
     [Fact]
