@@ -79,16 +79,7 @@ public class ARTests : ARTest
         LogIn(NewPhone());
         Run("wait 5");
         Pick(1);
-        string server = System.Environment.GetEnvironmentVariable("AR_SERVER");
-        System.Environment.SetEnvironmentVariable("AR_SERVER", "http://127.0.0.1:9");
-        try
-        {
-            Run("tap 540 960\nwait 0.6");
-        }
-        finally
-        {
-            System.Environment.SetEnvironmentVariable("AR_SERVER", server);
-        }
+        Offline(() => Run("tap 540 960\nwait 0.6"));
         Assert.Equal("网络错误,请重新点击屏幕", TextOf(Overlay));
         Run("wait 3\ntap 540 960\nwait 0.1\ntap 540 1200");
         Assert.Single(Placed("fire"));

@@ -160,7 +160,7 @@ public class EffectTests : ARTest
         // Anything else tapped, untagged or tagged past the fish, changes nothing and throws nothing.
         var rock = new GameObject("Rock", typeof(BoxCollider)).transform;
         rock.position = fish[0].transform.position + Vector3.up * 10;
-        Assert.Empty(Errors(() => { Tap(rock.position); rock.gameObject.tag = "3"; Tap(rock.position); }));
+        Assert.DoesNotContain(Logged(() => { Tap(rock.position); rock.gameObject.tag = "3"; Tap(rock.position); }), l => l.StartsWith("Exception"));
         Assert.True(fish[2].isPlaying);
 
         Next(25);
@@ -211,7 +211,7 @@ public class EffectTests : ARTest
             Near(new Vector3(h.position.x, 0, h.position.z), Vector3.Scale(h.Find("Object001/shot(Clone)").position, new Vector3(1, 0, 1)));
         float y = heli.position.y;
         Tap(heli.position);
-        Assert.Empty(Errors(() => Run("wait 0.3\ntap 100 1900\nwait 0.3"))); // a miss while it turns
+        Assert.DoesNotContain(Logged(() => Run("wait 0.3\ntap 100 1900\nwait 0.3")), l => l.StartsWith("Exception")); // a miss while it turns
         Run("wait 0.9");
         Assert.True(heli.position.y < y - 0.5f && heli.GetComponent<AudioSource>().clip.name == "crashed" && Playing(other) == "");
 
@@ -225,17 +225,6 @@ public class EffectTests : ARTest
         var disc2 = Placed("shotplate")[1].transform;
         Mouse(disc2.position);
         Assert.NotNull(disc2.Find("Piece1").GetComponent<Rigidbody>());
-    }
-
-    /// <summary>The exceptions that the engine logged while ACT ran.</summary>
-    static string[] Errors(System.Action act)
-    {
-        var log = new System.Collections.Generic.List<string>();
-        var output = Debug.Output;
-        Debug.Output = log.Add;
-        try { act(); }
-        finally { Debug.Output = output; }
-        return log.Where(l => l.StartsWith("Exception")).ToArray();
     }
 
     [Fact]

@@ -34,6 +34,26 @@ public abstract class PlayerTest : IDisposable
     protected static string TextOf(string path) => Obj(path).GetComponent<Text>().text;
     protected static float Alpha(string path) => Obj(path).GetComponent<Graphic>().alpha;
 
+    /// <summary>Runs ACT with the network down: every request it makes fails.</summary>
+    protected static void Offline(Action act)
+    {
+        string server = Environment.GetEnvironmentVariable("AR_SERVER");
+        Environment.SetEnvironmentVariable("AR_SERVER", "http://127.0.0.1:9");
+        try { act(); }
+        finally { Environment.SetEnvironmentVariable("AR_SERVER", server); }
+    }
+
+    /// <summary>What the engine logged while ACT ran, a line an entry.</summary>
+    protected static System.Collections.Generic.List<string> Logged(Action act)
+    {
+        var log = new System.Collections.Generic.List<string>();
+        var output = Debug.Output;
+        Debug.Output = log.Add;
+        try { act(); }
+        finally { Debug.Output = output; }
+        return log;
+    }
+
     /// <summary>A phone number that the server has not seen.</summary>
     protected static string NewPhone() => "138" + (++phones).ToString("00000000");
 

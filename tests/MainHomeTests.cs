@@ -80,20 +80,13 @@ public class MainHomeTests : PlayerTest
         Assert.True(Obj(Eff + "EffTypes/TypeContent/EffBtn_Type(Clone)").GetComponent<Button>().interactable);
 
         var go = Obj("GO");
-        var log = new System.Collections.Generic.List<string>();
-        var output = Debug.Output;
-        Debug.Output = log.Add;
-        try
+        var log = Logged(() =>
         {
             // Armed once by the loaded list: the ease back from above the top and a second pull start nothing more.
             Run($"drag {Home}HomeList 1.2");
             Assert.True(Obj(Home + "HomeList/Loading").activeSelf);
             Run($"wait 0.5\ndrag {Home}HomeList 1.2\nwait 2");
-        }
-        finally
-        {
-            Debug.Output = output;
-        }
+        });
         Assert.Single(log, l => l.StartsWith("执行加载的方法"));
         Assert.True(go == null);
         Assert.Equal("Main", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
@@ -116,10 +109,7 @@ public class MainHomeTests : PlayerTest
     static void DropOneFrame(System.Func<bool> ready)
     {
         while (!ready()) Engine.RunFrame();
-        string server = System.Environment.GetEnvironmentVariable("AR_SERVER");
-        System.Environment.SetEnvironmentVariable("AR_SERVER", "http://127.0.0.1:1");
-        Engine.RunFrame();
-        System.Environment.SetEnvironmentVariable("AR_SERVER", server);
+        Offline(Engine.RunFrame);
     }
 
     [Fact]

@@ -153,18 +153,14 @@ public class RedPackTests : PlayerTest
     [Fact]
     public void CardSeenBeforeTheScanPageAndItsBundlesMissingOnTheServerRaiseNothing()
     {
-        var log = new System.Text.StringBuilder();
-        var output = Debug.Output;
-        Debug.Output = s => log.AppendLine(s);
-        try
+        var log = Logged(() =>
         {
             Engine.LoadScene("Main");
             Run("wait 1.5\nsend GO RedPackActive"); // before 扫一扫 ever played the background audio
             Assert.True(Obj(Card + "PromptTxt").activeSelf);
             Assert.Equal("hahaClip", Obj("GO").GetComponent<AudioSource>().clip.name);
             Run("send GO InstRedPack\nwait 1"); // the server has no 5gcoin, redpack or imgbounced bundle
-            Assert.DoesNotContain("Exception", log.ToString());
-        }
-        finally { Debug.Output = output; }
+        });
+        Assert.DoesNotContain(log, l => l.Contains("Exception"));
     }
 }

@@ -36,16 +36,7 @@ public class WalletTests : PlayerTest
         OpenWallet();
         Run("type Canvas/WalletPage/InputFieldMobile 123\nclick Canvas/WalletPage/Btn_Reset");
         Assert.Equal("输入的手机格式不对,请重新输入", TextOf(Prompt));
-        string server = System.Environment.GetEnvironmentVariable("AR_SERVER");
-        System.Environment.SetEnvironmentVariable("AR_SERVER", "http://127.0.0.1:9");
-        try
-        {
-            Run($"wait 3.5\ntype Canvas/WalletPage/InputFieldMobile {NewPhone()}\nclick Canvas/WalletPage/Btn_Reset\nwait 1");
-        }
-        finally
-        {
-            System.Environment.SetEnvironmentVariable("AR_SERVER", server);
-        }
+        Offline(() => Run($"wait 3.5\ntype Canvas/WalletPage/InputFieldMobile {NewPhone()}\nclick Canvas/WalletPage/Btn_Reset\nwait 1"));
         Assert.Equal("网络错误,请重新登录", TextOf(Prompt));
         Assert.Equal(1, Alpha(Prompt));
         Assert.StartsWith("(59s)", TextOf("Canvas/WalletPage/Btn_Reset/Text"));
