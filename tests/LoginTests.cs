@@ -58,6 +58,7 @@ type Canvas/InfoPage/Docu_Name 小明
 type Canvas/InfoPage/Docu_Pw secret1
 type Canvas/InfoPage/Docu_PwCon secret1
 click Canvas/InfoPage/Btn_Submit
+wait 0.2
 click Canvas/InfoPage/Btn_Submit
 wait 0.2");
         Assert.Equal("该手机号已注册", TextOf(Prompt));
