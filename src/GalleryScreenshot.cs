@@ -22,15 +22,14 @@ public class GalleryScreenshot : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // Same as +=. It appends the handler to any already registered.
-        ScreenshotManager.ScreenshotFinishedSaving = (System.Action)System.Delegate.Combine(ScreenshotManager.ScreenshotFinishedSaving, new System.Action(ScreenshotSaved));
-        ScreenshotManager.ImageFinishedSaving = (System.Action)System.Delegate.Combine(ScreenshotManager.ImageFinishedSaving, new System.Action(ImageSaved));
+        ScreenshotManager.ScreenshotFinishedSaving += ScreenshotSaved;
+        ScreenshotManager.ImageFinishedSaving += ImageSaved;
     }
 
     void OnDestroy()
     {
-        ScreenshotManager.ScreenshotFinishedSaving = (System.Action)System.Delegate.Remove(ScreenshotManager.ScreenshotFinishedSaving, new System.Action(ScreenshotSaved));
-        ScreenshotManager.ImageFinishedSaving = (System.Action)System.Delegate.Remove(ScreenshotManager.ImageFinishedSaving, new System.Action(ImageSaved));
+        ScreenshotManager.ScreenshotFinishedSaving -= ScreenshotSaved;
+        ScreenshotManager.ImageFinishedSaving -= ImageSaved;
     }
 
     /// <summary>
@@ -69,7 +68,7 @@ public class GalleryScreenshot : MonoBehaviour
     }
 
     //播放声音
-    IEnumerator PalyAudioNext() {
+    IEnumerator PlayAudioNext() {
         // Sound is off while the shutter clip plays and turns back on 0.5 s later.
         yield return new WaitForSeconds(0.5f);
         this.gameObject.transform.GetComponent<MainScreen>().isPlay = true;
@@ -83,7 +82,7 @@ public class GalleryScreenshot : MonoBehaviour
         this.gameObject.transform.GetComponent<MainScreen>().isPlay = false;
         this.gameObject.GetComponent<AudioSource>().clip = Camera_Clip;
         this.gameObject.GetComponent<AudioSource>().Play();
-        StartCoroutine("PalyAudioNext");
+        StartCoroutine("PlayAudioNext");
         // The UI comes back one frame after the save is started.
         yield return null;
         for (int j = 0; j < GoUI.Length; j++) {
