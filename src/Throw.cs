@@ -15,7 +15,7 @@ public class Throw : MonoBehaviour {
 
     private bool drawing = false;
 
-    private float tmepDistance;
+    private float tempDistance;
     private float tempTime;
     private float riseTime;
     private float downTime;
@@ -28,8 +28,8 @@ public class Throw : MonoBehaviour {
     // Use this for initialization
     void Start () {  
 
-        tmepDistance = Vector3.Distance(transform.position, target.transform.position);
-        tempTime = tmepDistance / speed;
+        tempDistance = Vector3.Distance(transform.position, target.transform.position);
+        tempTime = tempDistance / speed;
 
         riseTime = downTime = tempTime / 2;
 
@@ -39,7 +39,7 @@ public class Throw : MonoBehaviour {
         tempTan = verticalSpeed / speed;
         hu = Mathf.Atan(tempTan);
 
-        angle = (float)(57.29577791868205 * hu);
+        angle = (float)(Mathf.Rad2Deg * hu);
 
         transform.eulerAngles = new Vector3(-angle, transform.eulerAngles.y, transform.eulerAngles.z);
 
@@ -57,9 +57,9 @@ public class Throw : MonoBehaviour {
 
     float time;
 
-    float test;
+    float currentVerticalSpeed;
 
-    float testAngle;
+    float currentAngle;
 
     // Update is called once per frame
     void Update () {
@@ -68,12 +68,12 @@ public class Throw : MonoBehaviour {
         {
 
             time += Time.deltaTime;
-            test = verticalSpeed - g * time;
+            currentVerticalSpeed = verticalSpeed - g * time;
             transform.Translate(moveDirection.normalized * speed * Time.deltaTime, Space.World);
-            transform.Translate(Vector3.up * test * Time.deltaTime, Space.World);
+            transform.Translate(Vector3.up * currentVerticalSpeed * Time.deltaTime, Space.World);
 
-            testAngle = -angle + angleSpeed * time;
-            transform.eulerAngles = new Vector3(testAngle, transform.eulerAngles.y, transform.eulerAngles.z);
+            currentAngle = -angle + angleSpeed * time;
+            transform.eulerAngles = new Vector3(currentAngle, transform.eulerAngles.y, transform.eulerAngles.z);
 
         }
 	}
