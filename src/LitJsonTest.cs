@@ -18,7 +18,7 @@ public class LitJsonTest : MonoBehaviour
 
     void Start()
     {
-        func3();
+        ParseJson();
     }
 
     //序列化（类-->Json数据） 
@@ -30,7 +30,7 @@ public class LitJsonTest : MonoBehaviour
     ]
 }
     */
-    void func1()
+    void SerializeHeros()
     {
         Hero TiGa = new Hero();
         TiGa.name = "超人";
@@ -51,7 +51,7 @@ public class LitJsonTest : MonoBehaviour
     }
 
     //序列化（代码生成Json字符串）
-    void func2()
+    void BuildJsonData()
     {
         JsonData root = new JsonData();
         JsonData TiGa = new JsonData();
@@ -72,7 +72,7 @@ public class LitJsonTest : MonoBehaviour
     }
 
     //反序列化（获取Json数据）
-    void func3()
+    void ParseJson()
     {
         string jsonStr = @"{'heros':[{'name':'TiGa','power':90},{'name':'BatMan','power':80}]}";
         JsonData data = JsonMapper.ToObject(jsonStr);
