@@ -105,7 +105,7 @@ public class CoinMannger : MonoBehaviour {
 		number += goldCoins.Length;
         for (int i = 0; i < goldCoins.Length; i++)
         {
-            goldCoins[i] = Instantiate(coinPrefabs, worldPos, Quaternion.identity) as GameObject;
+            goldCoins[i] = Instantiate(coinPrefabs, worldPos, Quaternion.identity);
             //5秒后销毁金币
             Destroy(goldCoins[i], 5.0f);
         }

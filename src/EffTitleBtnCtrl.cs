@@ -39,7 +39,7 @@ public class EffTitleBtnCtrl : MonoBehaviour {
 
     public void SetAvtiveEff(string effTag) {
         // Loops over direct children only. Tag "0" shows the whole cached hierarchy and stops.
-        foreach (var item in GridConnentFather) {
+        foreach (Transform item in GridConnentFather) {
             if (effTag == "0") {
                 foreach (var childItem in GridConnentChildren) {
                     childItem.gameObject.SetActive(true);
@@ -48,13 +48,13 @@ public class EffTitleBtnCtrl : MonoBehaviour {
             }
             // The tag is compared with the button index as a string, so button 2 shows children
             // tagged "2".
-            if ((item as Transform).tag == effTag) {
-                (item as Transform).gameObject.SetActive(true);
+            if (item.tag == effTag) {
+                item.gameObject.SetActive(true);
             }
             else {
-                (item as Transform).gameObject.SetActive(false);
+                item.gameObject.SetActive(false);
             }
-            Debug.Log((item as Transform).tag);
+            Debug.Log(item.tag);
         }
     }
 
