@@ -9,7 +9,7 @@ using UnityEngine;
 public class Anim_Ctrl : MonoBehaviour
 {
     private Animator anim;
-    private Vector3 clickPosion;
+    private Vector3 clickPosition;
     private float dis;
 
     private AudioSource mAudioSource;
@@ -40,7 +40,7 @@ public class Anim_Ctrl : MonoBehaviour
     {
         anim = transform.gameObject.transform.GetComponent<Animator>();
 
-        clickPosion = new Vector3(0, 0, -20f);
+        clickPosition = new Vector3(0, 0, -20f);
 
         mAudioSource = transform.gameObject.transform.GetComponent<AudioSource>();
 
@@ -63,7 +63,7 @@ public class Anim_Ctrl : MonoBehaviour
         //一直朝向点，Forward的z轴朝向目标点
         args.Add("orienttopath", true);
 
-        args.Add("position", clickPosion);
+        args.Add("position", clickPosition);
 
         iTween.MoveTo(this.gameObject, args);
 

@@ -23,10 +23,10 @@ public class AwakeDaoDan : MonoBehaviour
         mAudioSource.clip = DaoDanFei_Clip;
         gameObject.GetComponent<AudioSource>().Play();
 
-        StartCoroutine(PlauDaoDanAudio());
+        StartCoroutine(PlayDaoDanAudio());
     }
 
-    IEnumerator PlauDaoDanAudio()
+    IEnumerator PlayDaoDanAudio()
     {
         yield return new WaitForSeconds(0.3f);
         gameObject.GetComponent<AudioSource>().Play();

@@ -14,14 +14,14 @@ public class AwakeShouLiuDan : MonoBehaviour
     void Start()
     {
         mAudioSource = gameObject.GetComponent<AudioSource>();
-        StartCoroutine(PlauDaoDanAudio());
+        StartCoroutine(PlayShouLiuDanAudio());
     }
 
     /// <summary>
     /// Grenade sound: the falling clip plays 0.5 s after start and the explosion 2 s later, at 2.5
     /// s. Both share one AudioSource, so the explosion cuts off the fall.
     /// </summary>
-    IEnumerator PlauDaoDanAudio()
+    IEnumerator PlayShouLiuDanAudio()
     {
         yield return new WaitForSeconds(0.5f);
         mAudioSource.clip = ZhaDanDiaoLuo_Clip;

@@ -6,7 +6,7 @@ public class AwakeUndertaker : MonoBehaviour
 
     private Animation anim;
 
-    private Vector3 clickPosion;
+    private Vector3 clickPosition;
 
     private float dis;
 
@@ -15,7 +15,7 @@ public class AwakeUndertaker : MonoBehaviour
     {
         anim = transform.gameObject.transform.GetComponent<Animation>();
 
-        clickPosion = transform.position;
+        clickPosition = transform.position;
 
     }
 
@@ -41,9 +41,9 @@ public class AwakeUndertaker : MonoBehaviour
 
                     // Keeps the character's own height, so LookAt turns it only about the vertical
                     // axis.
-                    clickPosion = new Vector3(v1.x, transform.position.y, v1.z);
+                    clickPosition = new Vector3(v1.x, transform.position.y, v1.z);
 
-                    transform.LookAt(clickPosion);
+                    transform.LookAt(clickPosition);
 
                 }
             }
@@ -58,16 +58,16 @@ public class AwakeUndertaker : MonoBehaviour
         {
             // On arrival within 1 unit, plays the combo and makes the current position the new
             // target.
-            if ((dis = Vector3.Distance(this.gameObject.transform.position, clickPosion)) < 1f)
+            if ((dis = Vector3.Distance(this.gameObject.transform.position, clickPosition)) < 1f)
             {
                 anim.Play("2HitCombo");
 
-                clickPosion = this.gameObject.transform.position;
+                clickPosition = this.gameObject.transform.position;
             }
 
         }
 
-        iTween.MoveTo(this.gameObject, clickPosion, 20f);
+        iTween.MoveTo(this.gameObject, clickPosition, 20f);
 
     }
 }

@@ -62,8 +62,8 @@ public class HelicopterCtrl : MonoBehaviour
                 // runs.
                 StopAllCoroutines();
                 CrashedTargetClip();
-                StartCoroutine("DelayRoate");
-                // Up to 1 degree per frame around x, applied until DelayRoate clears isRotate
+                StartCoroutine("DelayRotate");
+                // Up to 1 degree per frame around x, applied until DelayRotate clears isRotate
                 // after 1 second.
                 eulerAngles = Random.Range(-1f, 1f);
             }
@@ -74,7 +74,7 @@ public class HelicopterCtrl : MonoBehaviour
         }
     }
 
-    IEnumerator DelayRoate()
+    IEnumerator DelayRotate()
     {
         yield return new WaitForSeconds(1);
         isRotate = false;
