@@ -37,9 +37,9 @@ public class GetRegStatus : MonoBehaviour
 
     }
 
-    public void GetRegStatus_OnGetCodeStatus(string arg1,string arg2)
+    public void GetRegStatus_OnGetCodeStatus(string mobile,string code)
     {
-        string getCodeUrl = string.Format(checkVerifiCodeUrl, arg1,arg2);
+        string getCodeUrl = string.Format(checkVerifiCodeUrl, mobile,code);
         StartCoroutine(GetFromUrl(getCodeUrl, (v) =>
         {
             codeInfo = v.statusCode ;

@@ -233,9 +233,9 @@ public class LoginBtnCtrl : MonoBehaviour
         }));    
     }
     //验证码
-    void GetRegStatus_OnGetCodeStatus(string arg1, string arg2,int btnI)
+    void GetRegStatus_OnGetCodeStatus(string mobile, string code,int btnI)
     {
-        string getCodeUrl = string.Format(checkVerifiCodeUrl, arg1, arg2);
+        string getCodeUrl = string.Format(checkVerifiCodeUrl, mobile, code);
         StartCoroutine(GetFromUrl(getCodeUrl, (v) =>
         {
             codeInfo = v.statusCode + "\n" + v.statusMsg + "\n";           
@@ -247,9 +247,9 @@ public class LoginBtnCtrl : MonoBehaviour
     }
 
     //重新获取验证码接口
-    void  GetRegStatus_OnResetCodeStatus(string arg1)
+    void  GetRegStatus_OnResetCodeStatus(string mobile)
     {
-        string getCodeUrl = string.Format(sendVerifiCodeUrl, arg1);
+        string getCodeUrl = string.Format(sendVerifiCodeUrl, mobile);
         StartCoroutine(GetFromUrl(getCodeUrl, (v) =>
         {
             codeInfo = v.statusCode + "\n" + v.statusMsg + "\n";
@@ -258,11 +258,11 @@ public class LoginBtnCtrl : MonoBehaviour
     }
 
     //提交注册内容接口
-    void GetRegStatus_OnSubmitCodeStatus(string arg1, string arg2,string arg3,int btnI)
+    void GetRegStatus_OnSubmitCodeStatus(string mobile, string password,string memberName,int btnI)
     {     
 
-        Debug.Log("中文名称：：：：：：：：" + arg3);
-        string memberParams = "{" + string.Format(registerMemberUrl_Str, arg1, arg2, arg3) + "}";
+        Debug.Log("中文名称：：：：：：：：" + memberName);
+        string memberParams = "{" + string.Format(registerMemberUrl_Str, mobile, password, memberName) + "}";
         memberParams = Base64Code(memberParams);
         string getCodeUrl = registerMemberUrl + Uri.EscapeDataString(memberParams);
         Debug.Log("请求路径：：：：：：：：" + registerMemberUrl);

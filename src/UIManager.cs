@@ -167,7 +167,7 @@ public class UIManager : MonoBehaviour
 			{
 				if (i == j)
 				{
-					UIGoes[i].SetActive(true); ;
+					UIGoes[i].SetActive(true);
 					if (i == 0)
 					{
 						for (int k = 0; k < makeGridConnent.Length; k++)
@@ -578,8 +578,8 @@ public class UIManager : MonoBehaviour
     /// <param name="token">token</param>
     public void GetEffStatus_OnGetEffDetailStatus(int id, string token)
 	{
-		string uu = string.Format(specialDetailsUrl, id, token);
-		StartCoroutine(GetFromUrl_EffDetail(uu, (Root_EffData v) =>
+		string url = string.Format(specialDetailsUrl, id, token);
+		StartCoroutine(GetFromUrl_EffDetail(url, (Root_EffData v) =>
 		{
 			effInfo = "状态码：" + v.statusCode + "路径：" + v.data.effImageUrl + "收藏数量：" + v.data.colCount + "点赞数量：" + v.data.fabCount + "特效名称：" + v.data.effectName + "提示语：" + v.statusMsg;
 			statusNumber = v.statusCode + "";
@@ -676,8 +676,8 @@ public class UIManager : MonoBehaviour
     /// <param name="StatusNumber"></param>
     public void GetMainStatus_OnGetLikeOrCollStatus(int id, string token, int Para, string StatusNumber)
 	{
-		string uu = string.Format(giveLikeOrCollUrl, id, token, Para);
-		StartCoroutine(GetFromUrl_LikeOrColl(uu, (LikeOrCollData v) =>
+		string url = string.Format(giveLikeOrCollUrl, id, token, Para);
+		StartCoroutine(GetFromUrl_LikeOrColl(url, (LikeOrCollData v) =>
 		{
 			statusNumber = v.statusCode;
 
@@ -761,8 +761,8 @@ public class UIManager : MonoBehaviour
     /// <param name="token"></param>
 	public void GetEffStatus_OnGetCollListStatus(string token)
 	{
-		string uu = string.Format(myCollListUrl, token);
-		StartCoroutine(GetFromUrl_MyColl(uu, (Root_CollList v) =>
+		string url = string.Format(myCollListUrl, token);
+		StartCoroutine(GetFromUrl_MyColl(url, (Root_CollList v) =>
 		{
 			statusNumber = v.statusCode;
 			Debug.Log("状态码：" + statusNumber + "-------------实际状态：" + v.statusCode + "状态信息：" + v.statusMsg);
