@@ -90,13 +90,12 @@ public class ButtonScrollList : MonoBehaviour,IBeginDragHandler, IDragHandler, I
 	public void OnEndDrag(PointerEventData eventData)
 	{
 		isDraging = false;
-		Vector2 finalPos = scrollRect.normalizedPosition;
-		float hor = scrollRect.verticalNormalizedPosition;
+		float ver = scrollRect.verticalNormalizedPosition;
 		int targetIndex = 0;
-		float distance = Mathf.Abs(pageArray[targetIndex] - hor);
+		float distance = Mathf.Abs(pageArray[targetIndex] - ver);
 		for (int i = 1; i < pageArray.Length; i++)
 		{
-			float temp = Mathf.Abs(pageArray[i] - hor);
+			float temp = Mathf.Abs(pageArray[i] - ver);
 			if (temp < distance)
 			{
 				targetIndex = i;

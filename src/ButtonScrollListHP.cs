@@ -87,15 +87,14 @@ public class ButtonScrollListHP : MonoBehaviour,IBeginDragHandler, IDragHandler,
 	public void OnEndDrag(PointerEventData eventData)
 	{
 		isDraging = false;
-		Vector2 finalPos = scrollRect.normalizedPosition;
 		// Same nearest-page rule as the other lists: 0.2 is 0.2 from 0 and 0.133 from 0.333, so it
 		// snaps to 0.333.
-		float hor = scrollRect.verticalNormalizedPosition;
+		float ver = scrollRect.verticalNormalizedPosition;
 		int targetIndex = 0;
-		float distance = Mathf.Abs(pageArray[targetIndex] - hor);
+		float distance = Mathf.Abs(pageArray[targetIndex] - ver);
 		for (int i = 1; i < pageArray.Length; i++)
 		{
-			float temp = Mathf.Abs(pageArray[i] - hor);
+			float temp = Mathf.Abs(pageArray[i] - ver);
 			if (temp < distance)
 			{
 				targetIndex = i;

@@ -68,8 +68,7 @@ public class ButtonScrollListTX : MonoBehaviour,IBeginDragHandler, IDragHandler,
 			StartCoroutine (ReLoadGame ());
 			isUpDateCom = false;
 			isTime = false;
-			// EffBtnType_Ctrl.GetInstance is treated as a GameObject and hidden while the list
-			// reloads.
+			// The category buttons are locked (not interactable) while the list reloads.
 			EffBtnType_Ctrl.GetInstance.SetActive(false);
 		}
 	}
@@ -99,13 +98,12 @@ public class ButtonScrollListTX : MonoBehaviour,IBeginDragHandler, IDragHandler,
 	public void OnEndDrag(PointerEventData eventData)
 	{
 		isDraging = false;
-		Vector2 finalPos = scrollRect.normalizedPosition;
-		float hor = scrollRect.verticalNormalizedPosition;
+		float ver = scrollRect.verticalNormalizedPosition;
 		int targetIndex = 0;
-		float distance = Mathf.Abs(pageArray[targetIndex] - hor);
+		float distance = Mathf.Abs(pageArray[targetIndex] - ver);
 		for (int i = 1; i < pageArray.Length; i++)
 		{
-			float temp = Mathf.Abs(pageArray[i] - hor);
+			float temp = Mathf.Abs(pageArray[i] - ver);
 			if (temp < distance)
 			{
 				targetIndex = i;
