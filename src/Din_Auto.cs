@@ -115,11 +115,11 @@ public class Din_Auto : MonoBehaviour
 
     public void MoveTo()
     {
-        Vector3 pp1 = transform.position;
-        Vector3 pp2 = m_currentNode.transform.position;
+        Vector3 currentPos = transform.position;
+        Vector3 targetPos = m_currentNode.transform.position;
         // Distance is measured on the ground plane (x and z), so a height difference never blocks
         // arrival at a node.
-        var dis = Vector2.Distance(new Vector2(pp1.x, pp1.z), new Vector2(pp2.x, pp2.z));
+        var dis = Vector2.Distance(new Vector2(currentPos.x, currentPos.z), new Vector2(targetPos.x, targetPos.z));
 
         if (dis < 2)
         {

@@ -221,7 +221,7 @@ public class GetImgsFromInterface: MonoBehaviour
     IEnumerator LoadJsonStringEff(System.Action<Root_Eff> _cmd)
     {
 
-        string jsonStr = string.Format(toEffectUrl);
+        string jsonStr = toEffectUrl;
         WWW www = new WWW(jsonStr);
         yield return www;
         if (www.isDone && string.IsNullOrEmpty(www.error))
@@ -315,8 +315,8 @@ public class GetImgsFromInterface: MonoBehaviour
         yield return new WaitForEndOfFrame();
         ButtonScrollListHP.GetInstance.isTime = true;
         Debug.Log("名字啊------------" + GameObject.Find("MainUI").transform.Find("Effectpage/Img_BG/EffList/Eft_List/ScrollPanel").name);
-        Transform _go = GameObject.Find("MainUI").transform.Find("Effectpage/Img_BG/EffList/Eft_List/ScrollPanel").transform;
-        _go.GetComponent<ButtonScrollListTX>().isTime = true;
+        Transform scrollPanel = GameObject.Find("MainUI").transform.Find("Effectpage/Img_BG/EffList/Eft_List/ScrollPanel");
+        scrollPanel.GetComponent<ButtonScrollListTX>().isTime = true;
     }
 
     //获取Id号码方法
