@@ -58,10 +58,10 @@ public class LoginBtnCtrl : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        if (PlayerPrefs.GetString("P_User").ToString() != null)
+        if (PlayerPrefs.GetString("P_User") != null)
         {
-            Txt_User.text = PlayerPrefs.GetString("P_User").ToString();
-            Txt_Password.text = PlayerPrefs.GetString("P_Password").ToString();
+            Txt_User.text = PlayerPrefs.GetString("P_User");
+            Txt_Password.text = PlayerPrefs.GetString("P_Password");
         }
         logIndex = 0;
     }

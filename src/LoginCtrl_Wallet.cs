@@ -31,9 +31,9 @@ public class LoginCtrl_Wallet : MonoBehaviour
 	{
 		// GetString returns an empty string, not null, for a missing key, so this branch always
 		// runs and fills the fields with whatever was saved last.
-		if (PlayerPrefs.GetString ("P_User").ToString () != null) {
-			InputFieldMobile.text = PlayerPrefs.GetString ("P_User").ToString ();
-			InputFieldVerificationCode.text = PlayerPrefs.GetString("P_Password").ToString ();
+		if (PlayerPrefs.GetString ("P_User") != null) {
+			InputFieldMobile.text = PlayerPrefs.GetString ("P_User");
+			InputFieldVerificationCode.text = PlayerPrefs.GetString("P_Password");
 		}
 	}
 
