@@ -37,11 +37,11 @@ public class AwakeUndertaker : MonoBehaviour
                 if (mhit.collider.tag == "Ground")
                 {
 
-                    Vector3 v1 = mhit.point;
+                    Vector3 hitPoint = mhit.point;
 
                     // Keeps the character's own height, so LookAt turns it only about the vertical
                     // axis.
-                    clickPosition = new Vector3(v1.x, transform.position.y, v1.z);
+                    clickPosition = new Vector3(hitPoint.x, transform.position.y, hitPoint.z);
 
                     transform.LookAt(clickPosition);
 

@@ -44,12 +44,12 @@ public class FeiPanCtrl : MonoBehaviour
                         // GetComponentsInChildren also returns the tapped object's own Transform,
                         // which has its Rigidbody from Start. Each piece without one gets a Rigidbody,
                         // so it falls under gravity.
-                        Transform[] m_transBrick = hit.transform.gameObject.GetComponentsInChildren<Transform>();
+                        Transform[] pieces = hit.transform.gameObject.GetComponentsInChildren<Transform>();
 
-                        for (int i =0;i<m_transBrick.Length;i++)
+                        for (int i =0;i<pieces.Length;i++)
                         {
-                            if (m_transBrick[i].GetComponent<Rigidbody>() == null)
-                                m_transBrick[i].gameObject.AddComponent<Rigidbody>();
+                            if (pieces[i].GetComponent<Rigidbody>() == null)
+                                pieces[i].gameObject.AddComponent<Rigidbody>();
                         }
 
                         // Stops this disc's spin of 5 degrees per frame.

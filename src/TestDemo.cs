@@ -22,7 +22,7 @@ public class TestDemo : MonoBehaviour {
 
             //为每个图片添加点击事件
             Button bt = item.GetComponent<Button>();
-            bt.onClick.AddListener(() => OnScrollCellButtonCliked(bt, item));
+            bt.onClick.AddListener(() => OnScrollCellButtonClicked(bt, item));
         }
 
         //输入框结束编辑，触发此方法
@@ -48,7 +48,7 @@ public class TestDemo : MonoBehaviour {
     }
 
     //按钮点击事件
-    void OnScrollCellButtonCliked(Button button,ImageCellData imagedata)
+    void OnScrollCellButtonClicked(Button button,ImageCellData imagedata)
     {
         Debug.LogFormat("图片名：{0}--点赞数：{1}--收藏数：{2}-被点击的按钮名称：{3}", imagedata.name, imagedata.likemarke, imagedata.collectCount,button.name);
     }
