@@ -24,7 +24,7 @@ public class LoginBtnCtrl : MonoBehaviour
     bool isTiming;//计时启动
     public Button Btn_Reset;//重新获取按钮
     int NowSecond;
-    int i;
+    int stepCount;
     //提交注册数据
     public InputField Docu_Name;//昵称
     public InputField Docu_Pw;//密码
@@ -80,10 +80,10 @@ public class LoginBtnCtrl : MonoBehaviour
     {
         if (isTiming)
         {
-            i++;
-            if (i > 49)
+            stepCount++;
+            if (stepCount > 49)
             {
-                i = 0;
+                stepCount = 0;
                 NowSecond--;
             }
             Btn_Reset.transform.Find("Text").transform.GetComponent<Text>().text = "(" + NowSecond + "s)";

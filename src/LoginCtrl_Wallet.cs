@@ -45,19 +45,19 @@ public class LoginCtrl_Wallet : MonoBehaviour
 
 	bool isTiming;
 	int NowSecond;
-	int i = 0;
+	int stepCount = 0;
 	/// <summary>
-	/// FixedUpdate runs at a fixed rate, so one second here is 50 fixed steps (i counts 1 to 50
-	/// before resetting) at the default 0.02s step.
+	/// FixedUpdate runs at a fixed rate, so one second here is 50 fixed steps (stepCount counts 1 to
+	/// 50 before resetting) at the default 0.02s step.
 	/// </summary>
 	void FixedUpdate () 
 	{
 		if (isTiming) 
 		{
-			i++;
-			if (i > 49) 
+			stepCount++;
+			if (stepCount > 49) 
 			{
-				i = 0;
+				stepCount = 0;
 				--NowSecond;
 			}
 			Btn_Reset.transform.Find ("Text").transform.GetComponent<Text>().text = "(" + NowSecond + "s)<color=#C8C8C8FF>重新发送</color>";

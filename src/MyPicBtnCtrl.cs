@@ -39,7 +39,7 @@ public class MyPicBtnCtrl : MonoBehaviour
 
     int h_y = 600;
 
-    object lockd = new object();
+    object threadLock = new object();
     // Use this for initialization
     void Start()
     {
@@ -289,7 +289,7 @@ public class MyPicBtnCtrl : MonoBehaviour
     {
         while (true)
         {
-            lock (lockd)
+            lock (threadLock)
             {
                 for (int i = 0; i < gameObject.transform.GetComponent<GameCon>().picAddreess.Count; i++)
                 {
