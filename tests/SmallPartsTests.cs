@@ -10,14 +10,8 @@ using Engine = UnityEngine.Engine;
 public class SmallPartsTests : PlayerTest
 {
     /// <summary>Loads the Main scene (no log-in needed here) and returns what it logs while it starts.</summary>
-    static List<string> LoadMain(string commands = "wait 0.1")
-    {
-        var log = new List<string>();
-        Debug.Output = log.Add;
-        try { Engine.LoadScene("Main"); Run(commands); }
-        finally { Debug.Output = Console.WriteLine; }
-        return log;
-    }
+    static List<string> LoadMain(string commands = "wait 0.1") =>
+        Logged(() => { Engine.LoadScene("Main"); Run(commands); });
 
     [Theory]
     [InlineData("1080x1920", 0)]
