@@ -127,7 +127,6 @@ public class DontDestroyGOScript : MonoBehaviour
                 if (spriteList.Count == imgsInfo.Count)
                 {
                     Debug.Log("轮播图集的总长度：：；；" + spriteList.Count + "-----返回信息的数量-------" + imgsInfo.Count);
-                    isLoadFinish_PicLb = true;
                 }
             }
             www.Dispose();
